@@ -1,0 +1,6 @@
+using Xunit;
+public class SmokeTests : GameTest
+{
+    [Fact]
+    public void Start() { ToMenu(); Assert.Equal("GameMenu", UnityEngine.Application.loadedLevelName); }
+}

@@ -31,6 +31,8 @@ public static class Scenes
     {
         var go = new GameObject(name, types);
         if (parent != null) go.transform.SetParent(parent, false);
+        Animation animation = go.GetComponent<Animation>();
+        if (animation != null) animation.clip = new AnimationClip(name.StartsWith("Goal") ? "GoalReached" : name, 1f);
         return go;
     }
     static GameObject UI(string name, Transform parent, params Type[] types) { return Obj(name, parent, new[] { typeof(RectTransform) }.Concat(types).ToArray()); }
@@ -88,7 +90,7 @@ public static class Scenes
         var world = Obj("WORLD", T(singletons));
         var platform = Obj("Platform", T(world), typeof(Animation), typeof(BoxCollider));
         platform.layer = LayerMask.NameToLayer("Platform");
-        platform.GetComponent<Animation>().clip = new AnimationClip { name = "Platform", length = 2f };
+        platform.GetComponent<Animation>().clip.length = 2f;
         var ship = Obj("SpaceShip", T(platform));
         for (int i = 0; i < 3; i++) Obj("Light" + i, T(ship), typeof(ParticleSystem));
         var folders = Obj("GO_Folders", T(world));
@@ -310,13 +312,12 @@ public static class Scenes
         ui.pnl_MissionComplete = complete;
         Txt("Txt_Title", T(complete));
         debriefing.txt_Score = Txt("Txt_Score", T(complete));
-        debriefing.txt_Score.gameObject.AddComponent<Animation>().clip = new AnimationClip { name = "Score", length = 1f };
+        debriefing.txt_Score.gameObject.AddComponent<Animation>().clip = new AnimationClip("Txt_Score", 1f);
         debriefing.txt_go_Amount = Txt("Txt_Aliens", T(complete));
         debriefing.txt_iceCube_Created = Txt("Txt_IceCubes", T(complete));
         debriefing.txt_elapsedTime = Txt("Txt_Time", T(complete));
         ui.txt_TimeIsUp = Txt("TimeIsUp", T(complete), "Time Is Up").gameObject;
         debriefing.bonusFolder = UI("BonusFolder", T(complete), typeof(Animation), typeof(Animations));
-        debriefing.bonusFolder.GetComponent<Animation>().clip = new AnimationClip { name = "Bonus", length = 1f };
         Txt("Txt_Multiplier", T(debriefing.bonusFolder));
 
         foreach (Transform child in pause) child.gameObject.SetActive(false);
@@ -449,7 +450,6 @@ public static class Scenes
         {
             var card = UI(i.ToString("00"), null, typeof(Animation));
             Wide(card);
-            card.GetComponent<Animation>().clip = new AnimationClip { name = "Card", length = 1f };
             Txt("Txt1", T(card));
             Txt("Txt2", T(card));
             EngineHost.AddTemplate(card, "Prefabs/UI/HowToPlay/Cards/" + card.name);

@@ -131,7 +131,7 @@ namespace UnityEngine.UI
         public ButtonClickedEvent onClick = new ButtonClickedEvent();
     }
 
-    public class Slider : Selectable
+    public class Slider : Selectable, IDragHandler
     {
         public class SliderEvent : UnityEvent<float> { }
         float current;
@@ -147,6 +147,11 @@ namespace UnityEngine.UI
                 current = v;
                 onValueChanged.Invoke(v);
             }
+        }
+        // A drag moves the handle along the slider's width: the whole width spans minValue..maxValue.
+        public void OnDrag(PointerEventData eventData)
+        {
+            value += eventData.delta.x / ((RectTransform)transform).rect.width * (maxValue - minValue);
         }
     }
 

@@ -193,6 +193,7 @@ namespace UnityEngine
         public void SetParent(Transform p) { SetParent(p, true); }
         public void SetParent(Transform p, bool worldPositionStays)
         {
+            if (p == parentValue) return; // the same parent again keeps the object's place among its siblings
             Vector3 world = position;
             EngineHost.ChangeActivation(gameObject, () =>
             {

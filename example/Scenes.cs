@@ -447,7 +447,7 @@ public static class Scenes
         EngineHost.AddTemplate(plevok, "Prefabs/Plevok");
         for (int i = 0; i <= 14; i++)
         {
-            var card = UI(i.ToString("00"), null, typeof(Animation));
+            var card = UI(i.ToString("00"), null, typeof(Animation), typeof(HTP_func));
             Wide(card);
             card.GetComponent<Animation>().clip = new AnimationClip { name = "Card", length = 1f };
             Txt("Txt1", T(card));

@@ -21,6 +21,7 @@ public abstract class GameTest : IDisposable
         Environment.SetEnvironmentVariable("PLAYERPREFS_FILE", prefsFile);
         Environment.SetEnvironmentVariable("UNITY_SEED", "7");
         BillingStore.Answer = null;
+        SS_OpenIAB.ScoreDoubler_Purchased = 1;
         Console.SetOut(output);
         Scenes.Start();
         EngineHost.Step();

@@ -160,6 +160,8 @@ public class MenuTests : GameTest
     [Fact]
     public void Job6_Settings_SlidersHintsAndBackKeyInMenus()
     {
+        PlayerPrefs.SetInt("openedGalaxy", 1);
+        PlayerPrefs.SetInt("missionStatus10", 1);
         ToMenu();
         Do("tap Btn_Settings", "drag Sld_Sounds -50 0", "drag Sld_Music -200 0", "tap Btn_TurnOffHints");
         Assert.Equal(-7.5f, MixerLevel("fxVol"), 3);
@@ -173,7 +175,9 @@ public class MenuTests : GameTest
         Assert.True(Active("MainMenu/Buttons"));
         Do("key escape");
         Assert.True(Active("ExitPnl"));
-        Do("tap Btn_No", "tap Btn_Play", "tap AskForTrainingPnl/Btn_No", "tap Btn_Campaign", "wait 3", "key escape", "wait 3");
+        Do("tap Btn_No", "tap Btn_Play", "tap Btn_Campaign", "wait 5", "key escape", "wait 1");
+        Assert.Equal("Select Galaxy", TextOf("ChooseText"));
+        Do("key escape", "wait 3");
         Assert.Equal("GameMenu", Application.loadedLevelName);
     }
 

@@ -448,7 +448,7 @@ public static class Scenes
         EngineHost.AddTemplate(plevok, "Prefabs/Plevok");
         for (int i = 0; i <= 14; i++)
         {
-            var card = UI(i.ToString("00"), null, typeof(Animation));
+            var card = UI(i.ToString("00"), null, typeof(Animation), typeof(HTP_func));
             Wide(card);
             Txt("Txt1", T(card));
             Txt("Txt2", T(card));

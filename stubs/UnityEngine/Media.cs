@@ -182,7 +182,8 @@ namespace UnityEngine
     public class Canvas : Behaviour { }
     public class CanvasGroup : Component
     {
-        public float alpha = 1f;
+        float a = 1f;
+        public float alpha { get { return a; } set { a = Mathf.Clamp01(value); } }
         public bool blocksRaycasts = true;
     }
 }

@@ -192,7 +192,8 @@ public static class Scenes
         Txt("Label", T(ui.almostDone), "ALMOST DONE");
 
         ui.pnl_Hints = Off(Btn("Pnl_Hints", main, ui, "HideHints").gameObject);
-        Off(UI("Hand_Hints", T(ui.pnl_Hints), typeof(Animator), typeof(Image)));
+        Off(UI("Hand_Hints", T(ui.pnl_Hints), typeof(Animator), typeof(Image))).GetComponent<Animator>().runtimeAnimatorController =
+            new RuntimeAnimatorController("HandHints", new AnimationClip("HandOneTap", 1f), new AnimationClip("HandMultTap", 1f));
         var fast = Off(UI("Fast_Hints", T(ui.pnl_Hints)));
         Off(UI("TimeIsUp", T(fast), typeof(Animation)));
         Off(UI("Freeze", T(fast), typeof(Animation)));

@@ -348,7 +348,7 @@ public class GO_Script : MonoBehaviour
                 {
                     goDictionary.Add(c.tag, 1);
                 }
-                collidedObjectsScore += GO_Score;
+                collidedObjectsScore += c.GetComponent<GO_Script>().GO_Score;
                 IceCubeVolume += GOVolume(c);
                 Destroy(c);
             }
@@ -368,7 +368,7 @@ public class GO_Script : MonoBehaviour
         ic.transform.localScale = new Vector3(iceScale, iceScale, iceScale);
         
         var iceCube = ic.GetComponent<GO_IceCube>();
-        iceCube.GO_Score += GO_Score + collidedObjectsScore;
+        iceCube.GO_Score = GO_Score + collidedObjectsScore;
         if (goDictionary.ContainsKey(tag))
         {
             goDictionary[tag]++;
@@ -378,7 +378,7 @@ public class GO_Script : MonoBehaviour
             goDictionary.Add(tag, 1);
         }
         iceCube.containedGO = goDictionary;
-        iceCube.GO_Amount += collidedObjects.Count + 1;
+        iceCube.GO_Amount = collidedObjects.Count + 1;
 
         Rigidbody rb = ic.GetComponent<Rigidbody>();
         rb.velocity = Vector3.zero;

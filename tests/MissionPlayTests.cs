@@ -48,12 +48,18 @@ public abstract class MissionTest : GameTest
         return a;
     }
 
+    protected static bool Playing(string fx)
+    {
+        return Live(o => o.name == fx + "(Clone)").Any(o => o.GetComponent<ParticleSystem>().isPlaying);
+    }
+    protected static GameObject FrontAsteroid() { return Live(o => o.tag == "Asteroid" && o.layer == 0).FirstOrDefault(); }
+
     // Taps front asteroids to pieces until the freezer is ready.
     protected void FillFreezer()
     {
         for (int i = 0; i < 60 && !gameUI.Instance.btn_Freezing.interactable; i++)
         {
-            GameObject a = Live(o => o.tag == "Asteroid" && o.layer == 0).FirstOrDefault();
+            GameObject a = FrontAsteroid();
             if (a == null) { Do("wait 1"); continue; }
             while (a.activeSelf) EngineHost.Tap(a);
             Do("wait 1");
@@ -95,5 +101,68 @@ public class MissionPlayTests : MissionTest
         Assert.True(Aliens().Length > before + 5);
         Assert.InRange(gameUI.Instance.route.value, 0.09f, 0.11f); // 24 s of a route of 200 s x 1.2
         Assert.DoesNotContain("Exception", Output);
+    }
+
+    [Fact]
+    public void CollectAliens()
+    {
+        ToMission(0);
+        PastDialogs();
+        GameObject vaza = Catch("vaza");
+        Assert.Contains(MyObjects.VoicesFolder.Cast<Transform>(), v => v.name.StartsWith("vaza_normal"));
+        Assert.Contains(Live(o => o.GetComponent<TextMesh>() != null), t => t.GetComponent<TextMesh>().text == "+15");
+        Do("wait 1");
+        Assert.Equal("15", TextOf("Txt_Score"));
+        Assert.Equal("1/14", TextOf("Goal0/Txt"));
+
+        vaza.transform.position = new Vector3(-5f, 0f, 0f); // pushed off the screen's left edge
+        Do("wait 1");
+        Assert.Equal("0", TextOf("Txt_Score"));
+        Assert.Equal("0/14", TextOf("Goal0/Txt"));
+    }
+
+    [Fact]
+    public void AsteroidsAndFreezer()
+    {
+        ToMission(0);
+        PastDialogs();
+        GameObject rock = null;
+        for (int i = 0; i < 30 && (rock = FrontAsteroid()) == null; i++) Do("wait 1");
+        EngineHost.Tap(rock);
+        Assert.True(rock.activeSelf && Playing("dotSparkles"));
+        while (rock.activeSelf) EngineHost.Tap(rock);
+        Assert.True(Playing("asteroidExplosion") && Playing("snowflakeFX"));
+        Do("wait 1");
+        Assert.InRange(gameUI.Instance.btnFreezeImage.fillAmount, 0.1f, 0.89f);
+        Assert.False(gameUI.Instance.btn_Freezing.interactable);
+
+        FillFreezer();
+        Assert.Equal(1f, gameUI.Instance.btnFreezeImage.fillAmount);
+        Assert.Contains("tapped Btn_Freezing", Do("tap Btn_Freezing"));
+    }
+
+    [Fact]
+    public void Freeze()
+    {
+        ToMission(0);
+        PastDialogs();
+        GameObject vaza = Catch("vaza"), elefant = Catch("elefant"), other = Catch("vaza");
+        EngineHost.Collide(vaza, elefant);
+        FillFreezer();
+        Do("wait 2", "tap Btn_Freezing");
+        EngineHost.Tap(vaza);
+        Do("wait 2");
+        Assert.True(vaza == null && elefant == null && other != null);
+        GameObject cube = Live(o => o.tag == "IceCube").Single();
+        Assert.Equal(15 + 25 + 15 + 20, int.Parse(TextOf("Txt_Score"))); // three aliens, then 10 + 5 per frozen alien
+        Assert.Equal("2/14", TextOf("Goal0/Txt"));
+        Assert.Equal(1, gameUI.Instance.GetAmountIceCubes());
+
+        cube.transform.position = new Vector3(6f, 0f, 0f); // slid off the screen's right edge
+        Do("wait 2");
+        Assert.False(cube.activeSelf);
+        Assert.Equal(15 + 20, int.Parse(TextOf("Txt_Score")));
+        Assert.Equal("1/14", TextOf("Goal0/Txt"));
+        Assert.Equal(1, gameUI.Instance.GetAmountGO());
     }
 }

@@ -48,6 +48,16 @@ public abstract class MissionTest : GameTest
         return a;
     }
 
+    // Catches an alien and freezes it into an ice cube, which it returns.
+    protected GameObject FrozenCube(string tag)
+    {
+        GameObject alien = Catch(tag);
+        FillFreezer();
+        Do("tap Btn_Freezing");
+        EngineHost.Tap(alien);
+        return Live(o => o.tag == "IceCube").Last();
+    }
+
     protected static bool Playing(string fx)
     {
         return Live(o => o.name == fx + "(Clone)").Any(o => o.GetComponent<ParticleSystem>().isPlaying);
@@ -119,6 +129,7 @@ public class MissionPlayTests : MissionTest
         Do("wait 1");
         Assert.Equal("0", TextOf("Txt_Score"));
         Assert.Equal("0/14", TextOf("Goal0/Txt"));
+        Assert.DoesNotContain("Exception", Output);
     }
 
     [Fact]
@@ -139,6 +150,7 @@ public class MissionPlayTests : MissionTest
         FillFreezer();
         Assert.Equal(1f, gameUI.Instance.btnFreezeImage.fillAmount);
         Assert.Contains("tapped Btn_Freezing", Do("tap Btn_Freezing"));
+        Assert.DoesNotContain("Exception", Output);
     }
 
     [Fact]
@@ -164,5 +176,125 @@ public class MissionPlayTests : MissionTest
         Assert.Equal(15 + 20, int.Parse(TextOf("Txt_Score")));
         Assert.Equal("1/14", TextOf("Goal0/Txt"));
         Assert.Equal(1, gameUI.Instance.GetAmountGO());
+        Assert.DoesNotContain("Exception", Output);
+    }
+
+    [Fact]
+    public void Bonuses()
+    {
+        PlayerPrefs.SetInt("shrinkerBonus", 1);
+        PlayerPrefs.SetInt("slowdownBonus", 2);
+        ToMission(0);
+        PastDialogs();
+        GameObject vaza = Catch("vaza"), elefant = Catch("elefant");
+        Func<Collider[]> onScreenRocks = () => Physics.OverlapSphere(Vector3.zero, 6f).Where(c => c.tag == "Asteroid").ToArray();
+        Assert.NotEmpty(onScreenRocks());
+        Do("tap Btn_Asteroids");
+        Assert.Empty(onScreenRocks());
+        Assert.True(gameUI.Instance.btn_Freezing.interactable);
+        Assert.Equal(0, PlayerPrefs.GetInt("asteroidsBonus"));
+        Assert.Contains("does not answer", Do("tap Btn_Asteroids")); // none left: disabled
+        Assert.Equal("", TextOf("Btn_Asteroids/Txt"));
+
+        Do("tap Btn_Freezing");
+        EngineHost.Tap(vaza);
+        GameObject cube = Live(o => o.tag == "IceCube").Single();
+        cube.transform.position = new Vector3(-0.3f, -3f, 0f); // both have come down onto the ship
+        elefant.transform.position = new Vector3(0.4f, -3f, 0f);
+        Vector3 cubeScale = cube.transform.localScale, elefantScale = elefant.transform.localScale;
+        Do("tap Btn_Shrinker", "drag shrinkTarget(Clone) 0 -576"); // 3 units down from the screen's centre
+        Assert.Equal(cubeScale / 2f, cube.transform.localScale);
+        Assert.Equal(elefantScale / 2f, elefant.transform.localScale);
+        Assert.Empty(Live(o => o.GetComponent<Target>() != null));
+        Assert.Equal(0, PlayerPrefs.GetInt("shrinkerBonus"));
+
+        Do("tap Btn_Slowdown");
+        Assert.Equal(0.3f, Time.timeScale);
+        Assert.True(Find("SlowdownTimer").GetComponent<Image>().enabled && Find("tiktak").GetComponent<AudioSource>().isPlaying);
+        Assert.Equal(1, PlayerPrefs.GetInt("slowdownBonus"));
+        Do("wait 20");
+        Assert.Equal(0.3f, Time.timeScale);
+        Do("wait 5");
+        Assert.Equal(1f, Time.timeScale);
+        Assert.Equal("1", TextOf("Btn_Slowdown/Txt"));
+        Assert.Contains("tapped", Do("tap Btn_Slowdown"));
+        Assert.DoesNotContain("Exception", Output);
+    }
+
+    [Fact]
+    public void AlienAbilities()
+    {
+        ToMission(9);
+        PastDialogs();
+        GameObject hedgehog = Catch("hedgehog"), bowling = Catch("bowling");
+        EngineHost.Collide(hedgehog, bowling);
+        Vector3 v = Body(bowling).velocity, away = bowling.transform.position - hedgehog.transform.position;
+        Assert.True(v.x * away.x + v.y * away.y + v.z * away.z > 0, "punched away");
+
+        GameObject vaza = Catch("vaza"), vaza2 = Catch("vaza");
+        EngineHost.Collide(vaza, vaza2);
+        Assert.Same(Body(vaza2), vaza.GetComponent<SpringJoint>().connectedBody);
+
+        GameObject pillow = Catch("pillow"), elefant = Catch("elefant");
+        EngineHost.Collide(pillow, elefant);
+        EngineHost.Drag(elefant, 0, 300);
+        EngineHost.Drag(pillow, 0, 300);
+        Assert.True(Body(elefant).velocity == Vector3.zero && Body(pillow).velocity != Vector3.zero, "the stone alien cannot be dragged");
+
+        GameObject pear = Catch("pear");
+        Vector3 at = pear.transform.position;
+        Do("wait 17");
+        Assert.True(pear.transform.position != at && Playing("teleportFX"));
+
+        GameObject carrot = Catch("carrot");
+        float height = carrot.transform.localScale.y;
+        Do("wait 2.1");
+        Assert.Equal(height * 1.1f, carrot.transform.localScale.y, 3);
+        for (int i = 0; i < 80 && carrot != null; i++) Do("wait 0.5");
+        Assert.True(carrot == null && Playing("carrotExplosionFX"));
+
+        Catch("amka");
+        float width = vaza2.transform.localScale.x;
+        for (int hits = 0; vaza2 != null; hits++)
+        {
+            Assert.True(hits < 6, "bursts when too big");
+            GameObject spit = null;
+            for (int i = 0; i < 40 && (spit = Live(o => o.tag == "Plevok").FirstOrDefault()) == null; i++) Do("wait 0.25");
+            EngineHost.Collide(spit, vaza2);
+            if (hits == 0) Assert.Equal(width * 1.25f, vaza2.transform.localScale.x, 3);
+        }
+        Assert.DoesNotContain("Exception", Output);
+    }
+
+    static Rigidbody Body(GameObject go) { return go.GetComponent<Rigidbody>(); }
+
+    [Fact]
+    public void Meteorite()
+    {
+        ToMission(3);
+        PastDialogs();
+        GameObject near = FrozenCube("vaza"), far = FrozenCube("pear");
+        near.transform.position = new Vector3(0f, -3f, 0f); // on the ship
+        far.transform.position = new Vector3(-2f, 3f, 0f);
+        Do("wait 2");
+        int score = int.Parse(TextOf("Txt_Score"));
+        ParticleSystem light = Find("SpaceShip/Light1").GetComponent<ParticleSystem>();
+        Color lightColor = light.startColor;
+        while (gameUI.Instance.route.value < 0.5f) Do("wait 1");
+        GameObject meteorite = gameUI.Instance.curMeteorit;
+        Assert.Equal(Color.red, light.startColor);
+        Assert.True(meteorite != null && Find("meteoritAlarm").GetComponent<AudioSource>().isPlaying);
+        Vector3 start = meteorite.transform.position;
+        Do("wait 4");
+        Assert.True(meteorite.transform.position.y < start.y, "the meteorite flies at the ship");
+
+        meteorite.transform.position = near.transform.position + new Vector3(0.3f, 0.5f, 0f); // where it reaches the cube
+        EngineHost.Collide(meteorite, near);
+        Assert.True(!near.activeSelf && far.activeSelf && meteorite == null);
+        Assert.Equal(2f, Camera.main.GetComponent<CameraShake>().shake, 1);
+        Do("wait 1");
+        Assert.Equal(score - 15, int.Parse(TextOf("Txt_Score")));
+        Assert.Equal(lightColor, light.startColor);
+        Assert.DoesNotContain("Exception", Output);
     }
 }

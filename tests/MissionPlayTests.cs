@@ -102,6 +102,7 @@ public class MissionPlayTests : MissionTest
         for (int i = 0; i < 100 && !gameUI.Instance.showButtons; i++) Do("tap LeftDlgPnl", "tap RightDlgPnl", "wait 1");
         Do("wait 1");
         Assert.Equal("0/26", TextOf("Goal0/Txt"));
+        Assert.Contains("GameButtons/Btn_Pause", Do("show")); // the game buttons have faded in
         Assert.Equal("vaza", Find("Goal0/Color").GetComponent<Image>().sprite.name);
         Assert.Equal(Localization.Instance.dict_hints["1_0"], TextOf("Pnl_Hints/MainText/Text"));
         int before = Aliens().Length;

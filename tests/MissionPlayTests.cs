@@ -7,9 +7,6 @@ using Xunit;
 
 public abstract class MissionTest : GameTest
 {
-    // The doubler is a static of the game: a fresh process starts without it.
-    protected MissionTest() { SS_OpenIAB.ScoreDoubler_Purchased = 1; }
-
     // Galaxy 1 with the missions before m played, as an earlier session leaves the prefs; Play, Campaign, planet m.
     protected void ToMission(int m)
     {

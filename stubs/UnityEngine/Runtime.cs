@@ -269,9 +269,10 @@ namespace UnityEngine
             return hit.collider != null;
         }
 
-        // Slab test: distance along the ray to where it enters the box, or -1.
+        // Slab test: distance along the ray to where it enters the box, or -1 (also when it starts inside the box).
         static float Entry(Bounds b, Vector3 o, Vector3 d)
         {
+            if (b.Contains(o)) return -1;
             float near = 0f, far = float.PositiveInfinity;
             float[] os = { o.x, o.y, o.z }, ds = { d.x, d.y, d.z }, mins = { b.min.x, b.min.y, b.min.z }, maxs = { b.max.x, b.max.y, b.max.z };
             for (int i = 0; i < 3; i++)

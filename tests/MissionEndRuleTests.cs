@@ -1,5 +1,6 @@
 // The rules that jobs 18-24 rest on, one region per class: MissionGoals and MissionAddProperties per galaxy and
-// difficulty, CreateObj's probabilities, Debriefing.OpenNewMissions' branches, DailyTimer and Game.CheckScale.
+// difficulty, CreateObj's probabilities, Debriefing.OpenNewMissions' branches, DailyTimer, the time-up and Pyramid
+// endings of gameUI.MissionComplete, and Game.CheckScale.
 using System;
 using System.Linq;
 using UnityEngine;
@@ -162,6 +163,45 @@ public class MissionEndRuleTests : GameTest
         Do("tap Btn_Play", "wait 5");
         EngineHost.Focus(false);
         Assert.InRange(PlayerData.Instance.GetDailyTimer().TotalSeconds, 90, 95);
+    }
+
+    [Fact]
+    public void DailyButtonUnlocksWhenTheCountdownEnds()
+    {
+        PlayerPrefs.SetInt("openedGalaxy", 1);
+        PlayerData.Instance.SaveTime();
+        PlayerData.Instance.SaveDailyTimer(new TimeSpan(0, 0, 3));
+        ToMenu();
+        Do("tap Btn_Play", "wait 0.5");
+        var daily = Find("ChooseModePnl/Btn_Daily").GetComponent<Button>();
+        Assert.False(daily.IsInteractable());
+        Do("wait 4");
+        Assert.True(daily.IsInteractable());
+        Do("tap Btn_Daily", "wait 5");
+        Assert.Equal("DailyMission", Application.loadedLevelName);
+    }
+    #endregion
+
+    #region gameUI.MissionComplete: the other endings
+    [Fact]
+    public void RouteTimeUpFailsTheMission()
+    {
+        Load("ss_1", 7, 1);                // 140 s at Recruit
+        Do("wait 135");
+        Assert.False(Find("MissionComplete").activeInHierarchy);
+        Do("wait 10");
+        Assert.Equal("MISSION FAILED", TextOf("MissionComplete/Txt_Title"));
+        Assert.True(Find("TimeIsUp").activeInHierarchy);
+        Assert.Equal("Time Is Up", TextOf("MissionComplete/TimeIsUp"));
+    }
+
+    [Fact]
+    public void PyramidRecordButtonShowsYourResults()
+    {
+        Load("PyramidMission", 0, 2);
+        Do("wait 3", "tap Pnl_Hints", "wait 1");
+        Assert.Equal("tapped Btn_Record\n", Do("tap Btn_Record"));
+        Assert.Equal("YOUR\nRESULTS", TextOf("MissionComplete/Txt_Title"));
     }
     #endregion
 

@@ -116,6 +116,7 @@ public class MissionEndTests : GameTest
         Do("tap MissionComplete");
         Assert.Equal("COLLECTED ALIENS\t\t" + aliens, TextOf("MissionComplete/Txt_Aliens"));
         Assert.StartsWith("ELAPSED TIME", TextOf("MissionComplete/Txt_Time"));
+        Assert.True(Find("BonusFolder").activeInHierarchy);
         Assert.Equal("X2", TextOf("Txt_Multiplier"));
         Do("call Animations.Multiplier", "wait 3");
         Assert.Equal("SCORE\t\t" + score * 2, TextOf("MissionComplete/Txt_Score"));

@@ -35,12 +35,6 @@ namespace UnityEngine
         }
         public static T Instantiate<T>(T original) where T : Object { return (T)EngineHost.Instantiate(original, null, null); }
         public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) { return EngineHost.Instantiate(original, position, rotation); }
-        public static T FindObjectOfType<T>() where T : Object
-        {
-            foreach (Component c in EngineHost.LiveComponents())
-                if (c is T t && c.gameObject.activeInHierarchy) return t;
-            return null;
-        }
     }
 
     public sealed class GameObject : Object
@@ -165,7 +159,6 @@ namespace UnityEngine
         public bool IsInvoking() { return EngineHost.IsInvoking(this, null); }
         public bool IsInvoking(string methodName) { return EngineHost.IsInvoking(this, methodName); }
         public Coroutine StartCoroutine(IEnumerator routine) { return EngineHost.StartCoroutine(this, routine); }
-        public static void print(object message) { Debug.Log(message); }
     }
 
     public class Transform : Component, IEnumerable
@@ -211,8 +204,6 @@ namespace UnityEngine
         }
         public Vector3 eulerAngles { get { return localEulerAngles; } set { localEulerAngles = value; } }
         public Quaternion rotation { get { return Quaternion.Euler(localEulerAngles.x, localEulerAngles.y, localEulerAngles.z); } set { localEulerAngles = value.eulerAngles; } }
-        public Vector3 right { get { return new Vector3(1, 0, 0); } }
-        public Vector3 up { get { return new Vector3(0, 1, 0); } }
 
         public void Rotate(Vector3 euler)
         {

@@ -82,17 +82,15 @@ namespace UnityEngine
         public RuntimeAnimatorController(string name, params AnimationClip[] clips) { this.name = name; animationClips = clips; }
     }
 
-    // No state machine: triggers stay set (triggers, lastTrigger) and bools are kept.
+    // No state machine: triggers stay set and bools are kept.
     public class Animator : Behaviour
     {
         public RuntimeAnimatorController runtimeAnimatorController;
-        public string lastTrigger;
         public HashSet<string> triggers = new HashSet<string>();
         Dictionary<string, bool> bools = new Dictionary<string, bool>();
 
-        public void SetTrigger(string name) { triggers.Add(name); lastTrigger = name; }
+        public void SetTrigger(string name) { triggers.Add(name); }
         public void SetBool(string name, bool value) { bools[name] = value; }
-        public bool GetBool(string name) { return bools.TryGetValue(name, out bool v) && v; }
         internal override void AfterCopy(Func<object, object> copy)
         {
             triggers = new HashSet<string>(triggers);
@@ -169,7 +167,6 @@ namespace UnityEngine
     public class Sprite : Object
     {
         public Sprite() { }
-        public Sprite(string name) { this.name = name; }
     }
 
     public class TextMesh : Component

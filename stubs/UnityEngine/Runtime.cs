@@ -34,15 +34,14 @@ namespace UnityEngine
     public static class Input
     {
         public static Vector3 mousePosition;
-        static bool held, down, up;
+        static bool down, up;
         internal static KeyCode keyDown;
-        public static bool GetMouseButton(int button) { return button == 0 && held; }
         public static bool GetMouseButtonDown(int button) { return button == 0 && down; }
         public static bool GetMouseButtonUp(int button) { return button == 0 && up; }
         public static bool GetKeyDown(KeyCode key) { return key == keyDown; }
-        internal static void Press(Vector3 at) { mousePosition = at; held = down = true; }
+        internal static void Press(Vector3 at) { mousePosition = at; down = true; }
         internal static void Move(Vector3 to) { mousePosition = to; }
-        internal static void Release() { held = false; up = true; }
+        internal static void Release() { up = true; }
         internal static void EndFrame() { down = up = false; keyDown = KeyCode.None; }
     }
 
@@ -112,7 +111,6 @@ namespace UnityEngine
 
     public class Camera : Behaviour
     {
-        public bool orthographic = true;
         public float orthographicSize = 5f, fieldOfView = 60f;
         public CameraClearFlags clearFlags;
 

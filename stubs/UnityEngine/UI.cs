@@ -106,7 +106,7 @@ namespace UnityEngine.UI
 
     public class Image : Graphic
     {
-        public enum FillMethod { Horizontal, Vertical, Radial90, Radial180, Radial360 }
+        public enum FillMethod { Horizontal, Radial360 }
         float fill = 1f;
         public Sprite sprite;
         public FillMethod fillMethod = FillMethod.Radial360;
@@ -155,7 +155,7 @@ namespace UnityEngine.UI
         }
     }
 
-    public class ScrollRect : UIBehaviour, IBeginDragHandler, IDragHandler, IEndDragHandler
+    public class ScrollRect : UIBehaviour, IDragHandler
     {
         public class ScrollRectEvent : UnityEvent<Vector2> { }
         float horizontal, vertical;
@@ -164,14 +164,12 @@ namespace UnityEngine.UI
         public float horizontalNormalizedPosition { get { return horizontal; } set { horizontal = Mathf.Clamp01(value); } }
         public float verticalNormalizedPosition { get { return vertical; } set { vertical = Mathf.Clamp01(value); } }
 
-        public void OnBeginDrag(PointerEventData eventData) { }
         public void OnDrag(PointerEventData eventData)
         {
             if (content == null) return;
             content.anchoredPosition += new Vector2(eventData.delta.x, 0);
             onValueChanged.Invoke(new Vector2(horizontal, vertical));
         }
-        public void OnEndDrag(PointerEventData eventData) { }
     }
 
     public class Outline : UIBehaviour { }

@@ -123,7 +123,7 @@ namespace UnityEngine
     public static class Random
     {
         static System.Random rng = new System.Random(InitialSeed());
-        static int InitialSeed()
+        internal static int InitialSeed()
         {
             int seed;
             string s = Environment.GetEnvironmentVariable("UNITY_SEED");

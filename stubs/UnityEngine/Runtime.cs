@@ -214,7 +214,7 @@ namespace UnityEngine
         // Each fixed step a body moves by its velocity, its velocity falls by drag, and constant forces push it.
         internal static void Step(float dt)
         {
-            foreach (Rigidbody rb in EngineHost.LiveComponents().OfType<Rigidbody>())
+            foreach (Rigidbody rb in EngineHost.ScanComponents().OfType<Rigidbody>())
             {
                 if (rb.isKinematic || !rb.gameObject.activeInHierarchy) continue;
                 ConstantForce cf = rb.GetComponent<ConstantForce>();

@@ -88,8 +88,8 @@ public static class Scenes
         var sound = Obj("Sound", T(singletons), typeof(SoundEffectsHelper)).GetComponent<SoundEffectsHelper>();
 
         var world = Obj("WORLD", T(singletons));
-        var platform = Obj("Platform", T(world), typeof(Animation), typeof(BoxCollider));
-        platform.layer = LayerMask.NameToLayer("Platform");
+        var platform = Obj("Platform", T(world), typeof(Animation));
+        Obj("TopTop", T(platform), typeof(BoxCollider)).layer = LayerMask.NameToLayer("Platform");
         platform.GetComponent<Animation>().clip.length = 2f;
         var ship = Obj("SpaceShip", T(platform));
         for (int i = 0; i < 3; i++) Obj("Light" + i, T(ship), typeof(ParticleSystem));

@@ -197,10 +197,10 @@ public class MissionPlayTests : MissionTest
         Do("tap Btn_Freezing");
         EngineHost.Tap(vaza);
         GameObject cube = Live(o => o.tag == "IceCube").Single();
-        cube.transform.position = new Vector3(-0.3f, -3f, 0f); // both have come down onto the ship
-        elefant.transform.position = new Vector3(0.4f, -3f, 0f);
+        cube.transform.position = new Vector3(-0.3f, 0.6f, 0f); // both have come down onto the ship's deck
+        elefant.transform.position = new Vector3(0.4f, 0.6f, 0f);
         Vector3 cubeScale = cube.transform.localScale, elefantScale = elefant.transform.localScale;
-        Do("tap Btn_Shrinker", "drag shrinkTarget(Clone) 0 -576"); // 3 units down from the screen's centre
+        Do("tap Btn_Shrinker", "drag shrinkTarget(Clone) 10 10"); // released over the ship, whose deck it skips
         Assert.Equal(cubeScale / 2f, cube.transform.localScale);
         Assert.Equal(elefantScale / 2f, elefant.transform.localScale);
         Assert.Empty(Live(o => o.GetComponent<Target>() != null));

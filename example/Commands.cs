@@ -1,5 +1,6 @@
 // The host's commands (DESIGN.md section 3): each plays one input or reads the screen, and returns what it printed.
 using System;
+using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
 using System.Reflection;
@@ -48,12 +49,15 @@ public static class Commands
         return path;
     }
 
-    // An object by name or by the end of its path; an active one first.
+    // An object by name or by the end of its path; an active one first. "#N" after it picks the Nth active match,
+    // counted in the order show lists them.
     public static GameObject Find(string name)
     {
-        var found = EngineHost.LiveObjects().Where(o => !IsTemplate(o))
-            .Where(o => { string p = PathOf(o); return p == name || p.EndsWith("/" + name); })
-            .OrderBy(o => o.activeInHierarchy ? 0 : 1).FirstOrDefault();
+        string[] parts = name.Split('#');
+        var matches = EngineHost.LiveObjects().Where(o => !IsTemplate(o))
+            .Where(o => { string p = PathOf(o); return p == parts[0] || p.EndsWith("/" + parts[0]); });
+        var found = parts.Length > 1 ? matches.Where(o => o.activeInHierarchy).ElementAtOrDefault(int.Parse(parts[1]) - 1)
+            : matches.OrderBy(o => o.activeInHierarchy ? 0 : 1).FirstOrDefault();
         if (found == null) throw new ArgumentException("no object " + name);
         return found;
     }
@@ -96,6 +100,12 @@ public static class Commands
             if (t != null && t.enabled && t.text != "") text.Append("\n  " + PathOf(go) + ": \"" + t.text.Replace("\n", "\\n") + "\"");
             if (m != null && m.text != "") text.Append("\n  " + PathOf(go) + ": \"" + m.text + "\"");
             if (b != null) text.Append("\n  [button] " + PathOf(go) + (b.IsInteractable() ? "" : " (not interactable)"));
+        }
+        var count = new Dictionary<string, int>();
+        foreach (GameObject go in EngineHost.LiveObjects().Where(o => o.activeInHierarchy && !IsTemplate(o) && o.GetComponent<Collider>() != null))
+        {
+            count[go.name] = count.GetValueOrDefault(go.name) + 1;
+            text.Append("\n  " + go.name + "#" + count[go.name] + " " + go.transform.position);
         }
         return text.ToString();
     }

@@ -56,6 +56,11 @@ public static class Scenes
     static Sprite Sprite(string name) { return new Sprite { name = name }; }
     static AudioClip Clip(string name) { return new AudioClip(name, 1f); }
     static T Field<T>(GameObject go) where T : Component { return go.GetComponent<T>(); }
+    // Fixed labels that Localization translates: a Txt under each path below root, in pairs of path and English key.
+    static void Labels(Transform root, params string[] pathsAndKeys)
+    {
+        for (int i = 0; i < pathsAndKeys.Length; i += 2) Txt("Txt", root.Find(pathsAndKeys[i]), pathsAndKeys[i + 1]);
+    }
 
     // ---- SingletonStart ----
     static void SingletonStart()
@@ -63,8 +68,8 @@ public static class Scenes
         var starter = Obj("Starter", null, typeof(Starter)).GetComponent<Starter>();
         var logo = UI("LogoScreen", null, typeof(Canvas));
         AtScreenCentre(logo);
-        var tap = Btn("Btn_Tap", T(logo), starter, "Tap_logoScreen");
-        Txt("Txt", T(tap.gameObject), "TAP THE SCREEN");
+        Btn("Btn_Tap", T(logo), starter, "Tap_logoScreen");
+        Txt("Txt", T(logo), "TAP THE SCREEN");
 
         var loading = UI("Loading", null, typeof(Canvas), typeof(CanvasGroup), typeof(ScreenFader));
         AtScreenCentre(loading);
@@ -190,8 +195,8 @@ public static class Scenes
             Txt("Txt", T(goal));
         }
         ui.almostDone = Off(UI("AlmostDone", main, typeof(Animation)));
-        ui.almostDoneText = Txt("Txt", T(ui.almostDone));
-        Txt("Label", T(ui.almostDone), "ALMOST DONE");
+        ui.almostDoneText = Txt("Txt_Count", T(ui.almostDone));
+        Txt("Txt", T(ui.almostDone), "ALMOST DONE");
 
         ui.pnl_Hints = Off(Btn("Pnl_Hints", main, ui, "HideHints").gameObject);
         Off(UI("Hand_Hints", T(ui.pnl_Hints), typeof(Animator), typeof(Image))).GetComponent<Animator>().runtimeAnimatorController =
@@ -201,6 +206,9 @@ public static class Scenes
         Off(UI("Freeze", T(fast), typeof(Animation)));
         Txt("Text", T(Off(UI("MainText", T(ui.pnl_Hints)))));
         foreach (string name in new[] { "Pyramid", "0_0", "0_1", "0_2", "1_0" }) Off(UI(name, T(ui.pnl_Hints)));
+        Labels(T(ui.pnl_Hints), "Fast_Hints/TimeIsUp", "Hurry up !!!", "Fast_Hints/Freeze", "Click on aliens to freeze them",
+            "Pyramid", "Score", "Pyramid", "End mission and Record your score", "0_0", "Mission Goals", "0_0", "Time to target planet",
+            "0_1", "Freezer", "1_0", "Destruct Asteroids", "1_0", "Shrinker", "1_0", "Time dilation");
 
         var skip = Btn("SkipDialogs", main, ui, "ShowFullText");
         Wire(skip, ui, "HideHints");
@@ -247,9 +255,8 @@ public static class Scenes
 
         var shopPnl = UI("ShopPnl", pause, typeof(Shop));
         var shop = shopPnl.GetComponent<Shop>();
-        localization.shopPnl = T(shopPnl);
         shop.mainPnl = Wide(UI("MainPnl", T(shopPnl)));
-        var page1 = T(UI("Page1", shop.mainPnl));
+        var page1 = localization.shopPnl = T(UI("Page1", shop.mainPnl));
         var page2 = T(UI("Page2", shop.mainPnl));
         Wide(page1.gameObject); Wide(page2.gameObject);
         shop.txt_score = Txt("Txt_Score", T(shopPnl));
@@ -296,7 +303,7 @@ public static class Scenes
 
         var htp = UI("HowToPlayPnl", pause);
         howToPlay.howToPlayPnl = htp;
-        Txt("Title", T(htp), "How To Play");
+        Txt("Txt", T(htp), "How To Play");
         Wire(Btn("Btn_Back", T(htp), howToPlay, "TurnOff"), settings, "Pause", 8);
         Img("Background", T(htp));
         Img("Frame", T(htp));
@@ -317,11 +324,28 @@ public static class Scenes
         debriefing.txt_go_Amount = Txt("Txt_Aliens", T(complete));
         debriefing.txt_iceCube_Created = Txt("Txt_IceCubes", T(complete));
         debriefing.txt_elapsedTime = Txt("Txt_Time", T(complete));
-        ui.txt_TimeIsUp = Txt("TimeIsUp", T(complete), "Time Is Up").gameObject;
+        ui.txt_TimeIsUp = UI("TimeIsUp", T(complete));
+        Txt("Txt", T(ui.txt_TimeIsUp), "Time Is Up");
         debriefing.bonusFolder = UI("BonusFolder", T(complete), typeof(Animation), typeof(Animations));
         Txt("Txt_Multiplier", T(debriefing.bonusFolder));
 
-        foreach (Transform child in pause) child.gameObject.SetActive(false);
+        Labels(pause, "SettingsPnl/Btn_MissionSelect", "Main Menu", "SettingsPnl/Btn_MissionRestart", "Restart Level",
+            "SettingsPnl/Btn_TurnOffHints", "Turn off hints", "SettingsPnl/Sld_Sounds", "Sounds", "SettingsPnl/Sld_Music", "Music",
+            "ExitPnl/Btn_Yes", "YES", "ExitPnl/Btn_No", "Stay!", "AskForTrainingPnl/Btn_Yes", "YES", "AskForTrainingPnl/Btn_No", "NO",
+            "ChooseModePnl", "Select mode", "ChooseModePnl/Btn_Campaign", "Campaign", "ChooseModePnl/Btn_Pyramid", "Pyramid",
+            "ChooseModePnl/Btn_Training", "Training", "ChooseDifficultyPnl", "SELECT SKILL", "ChooseDifficultyPnl/Btn_Recruit", "Recruit",
+            "ChooseDifficultyPnl/Btn_Hardened", "Hardened", "ChooseDifficultyPnl/Btn_Veteran", "Veteran", "MessagePnl/Btn_OK", "OK",
+            "AboutPnl", "Developed\nby", "AboutPnl", "Special thanks", "AboutPnl", "for help with Logo and Design to",
+            "AboutPnl", "for help with English translation to");
+        Labels(page1, "Btn_NoAds", "ADS Removal", "Btn_NoAds", "Removes those ADS forever", "Btn_ScoreDoubler", "X2 Score Doubler",
+            "Btn_ScoreDoubler", "Doubles the amount of score you earn", "Btn_OpenAllMissions", "Open All Missions",
+            "Btn_OpenAllMissions", "Open all missions in available galaxies", "Btn_Soundtrack", "Buy Soundtrack",
+            "Btn_Soundtrack", "Get this music to your library");
+        foreach (Transform child in pause)
+        {
+            if (child.Find("Btn_Close") != null) Txt("Txt", child.Find("Btn_Close"), "Close");
+            child.gameObject.SetActive(false);
+        }
     }
 
     static Slider VolumeSlider(string name, Transform parent, float min, SoundEffectsHelper sound, string method)
@@ -351,8 +375,12 @@ public static class Scenes
         var info = UI("Info", T(card));
         for (int i = 0; i < 5; i++) Txt("Txt" + i, T(info));
         Img("Image", T(UI("Photo", T(card))));
-        Txt("PriceRank", T(card)).gameObject.tag = "PriceRank";
-        Txt("Txt_R4", T(UI("4th Panel", T(card))));
+        Txt("Txt", T(card)).gameObject.tag = "PriceRank";
+        Txt("Txt", T(card), "Home Planet");
+        Txt("Txt", T(card), "Abilities");
+        var fourth = UI("4th Panel", T(card));
+        Txt("Txt_R4", T(fourth));
+        Txt("Txt", T(fourth), "Collected");
         return card;
     }
 

@@ -33,7 +33,7 @@ public class MenuTests : GameTest
         PlayerPrefs.Save();
         Scenes.Start();
         EngineHost.Step();
-        Assert.Equal("TAP THE SCREEN", TextOf("LogoScreen/Btn_Tap/Txt"));
+        Assert.Equal("TAP THE SCREEN", TextOf("LogoScreen/Txt"));
         Do("wait 1", "tap Btn_Tap", "wait 0.3");
         Assert.True(Find("Loading").GetComponent<Canvas>().enabled);
         Assert.Contains(TextOf("Loading/Hint_Text").Substring("Hint: ".Length), Localization.Instance.dict_loadingHints.Values.Skip(1));
@@ -245,7 +245,7 @@ public class MenuTests : GameTest
         Assert.Equal(12, Find("WikiPnl/BottomPnl").transform.childCount);
         Assert.Equal(new[] { "Space-vase", "Charmon", "Velcro", "15" }, Enumerable.Range(0, 5).Where(i => i != 1).Select(i => TextOf("Card/Info/Txt" + i)));
         Assert.StartsWith("They very like each other.", TextOf("Card/Info/Txt1"));
-        Assert.Equal("Black Market Price", TextOf("Card/PriceRank"));
+        Assert.Equal("Black Market Price", TextOf("Card/Txt"));
         Assert.Equal("7", TextOf("Card/4th Panel/Txt_R4"));
         Do("drag TopScroll -600 0", "wait 1");
         Assert.Equal("Space-hedgehog", TextOf("Card/Info/Txt0"));
@@ -255,7 +255,7 @@ public class MenuTests : GameTest
         Do("tap BottomPnl/8", "wait 1");
         Assert.Equal("Commander", TextOf("Card/Info/Txt0"));
         Assert.Equal("General", TextOf("Card/Info/Txt4"));
-        Assert.Equal("Rank", TextOf("Card/PriceRank"));
+        Assert.Equal("Rank", TextOf("Card/Txt"));
         Assert.False(Active("Card/4th Panel"));
         Assert.True(Find("BottomPnl/8").GetComponent<Outline>().enabled);
         Assert.False(Find("BottomPnl/3").GetComponent<Outline>().enabled);
@@ -307,18 +307,27 @@ public class RussianMenuTests : GameTest
     [Fact]
     public void Job10_Russian_MenuPauseShopHintsDebriefingAndDialogsTranslated()
     {
-        Do("wait 1", "tap Btn_Tap", "wait 0.3");
+        Do("wait 1");
+        Assert.Equal("НАЖМИ НА ЭКРАН", TextOf("LogoScreen/Txt"));
+        Do("tap Btn_Tap", "wait 0.3");
         Assert.StartsWith("Подсказка: ", TextOf("Loading/Hint_Text"));
         Do("wait 3");
         Assert.Equal("Играть", TextOf("Btn_Play/Txt"));
         Assert.Equal("Выйти?", TextOf("ExitPnl/Txt"));
-        Do("tap Btn_Shop", "tap Btn_NoAds");
+        Do("tap Btn_Monstroclopedia", "wait 1");
+        Assert.Equal("Цена на Черном Рынке", TextOf("Card/Txt"));
+        Do("tap WikiPnl/Btn_Close", "tap Btn_Shop");
+        Assert.Equal("Убрать Рекламу", TextOf("Btn_NoAds/Txt"));
+        Do("tap Btn_NoAds");
         Assert.Equal("Покупка не удалась", TextOf("MessagePnl/Text"));
         Do("tap Btn_OK", "tap ShopPnl/Btn_Close", "tap Btn_Play", "tap AskForTrainingPnl/Btn_No");
         Assert.Equal("Ежедневка", TextOf("Btn_Daily/Txt"));
+        Assert.Equal("Кампания", TextOf("Btn_Campaign/Txt"));
         Do("tap Btn_Daily", "wait 4", "tap LeftDlgPnl");
         Assert.StartsWith("Есть шанс неплохо подзаработать", TextOf("LeftDlgPnl/Txt"));
-        Do("tap Btn_Pause", "tap Btn_MissionSelect", "wait 4", "tap Btn_Play", "tap Btn_Pyramid", "wait 4");
+        Do("tap Btn_Pause");
+        Assert.Equal("Главное меню", TextOf("Btn_MissionSelect/Txt"));
+        Do("tap Btn_MissionSelect", "wait 4", "tap Btn_Play", "tap Btn_Pyramid", "wait 4");
         Assert.StartsWith("Набери как можно больше очков", TextOf("Pnl_Hints/MainText/Text"));
         Do("tap Pnl_Hints", "tap Btn_Record", "wait 1");
         Assert.Equal("ТВОИ\nРЕЗУЛЬТАТЫ", TextOf("MissionComplete/Txt_Title"));

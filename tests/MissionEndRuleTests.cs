@@ -192,7 +192,7 @@ public class MissionEndRuleTests : GameTest
         Do("wait 10");
         Assert.Equal("MISSION FAILED", TextOf("MissionComplete/Txt_Title"));
         Assert.True(Find("TimeIsUp").activeInHierarchy);
-        Assert.Equal("Time Is Up", TextOf("MissionComplete/TimeIsUp"));
+        Assert.Equal("Time Is Up", TextOf("MissionComplete/TimeIsUp/Txt"));
     }
 
     [Fact]

@@ -81,7 +81,7 @@ public class MissionEndTests : GameTest
         Campaign(1);
         CollectUntilAlmostDone();
         Do("wait 1");
-        Assert.Equal("5", TextOf("AlmostDone/Txt"));
+        Assert.Equal("5", TextOf("AlmostDone/Txt_Count"));
         Assert.False(Find("MissionComplete").activeInHierarchy);
         Do("wait 9.5");
         Assert.Equal("MISSION COMPLETE", TextOf("MissionComplete/Txt_Title"));

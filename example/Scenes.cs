@@ -55,7 +55,6 @@ public static class Scenes
     static RectTransform Wide(GameObject go, float width = 1080, float height = 1920) { var r = (RectTransform)go.transform; r.sizeDelta = new Vector2(width, height); return r; }
     static Sprite Sprite(string name) { return new Sprite { name = name }; }
     static AudioClip Clip(string name) { return new AudioClip(name, 1f); }
-    static T Field<T>(GameObject go) where T : Component { return go.GetComponent<T>(); }
     // Fixed labels that Localization translates: a Txt under each path below root, in pairs of path and English key.
     static void Labels(Transform root, params string[] pathsAndKeys)
     {
@@ -343,7 +342,8 @@ public static class Scenes
             "Btn_Soundtrack", "Get this music to your library");
         foreach (Transform child in pause)
         {
-            if (child.Find("Btn_Close") != null) Txt("Txt", child.Find("Btn_Close"), "Close");
+            Transform close = child.Find("Btn_Close");
+            if (close != null) Txt("Txt", close, "Close");
             child.gameObject.SetActive(false);
         }
     }

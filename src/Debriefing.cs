@@ -143,7 +143,7 @@ public class Debriefing : MonoBehaviour {
 				else 
 				{
 					//open new plan for the first time
-					if (curPlan==0)
+					if (curPlan==0 && PlayerData.Instance.GetOpenedGalaxy()==0)
 					{
 						PlayerData.Instance.SaveOpenedGalaxy(1);
 						for(int i=0;i<PlayerData.missionsInGalaxy[0];i++)

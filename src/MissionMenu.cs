@@ -214,7 +214,7 @@ public class MissionMenu : MonoBehaviour
 			if (missionsScrollRect.verticalNormalizedPosition > 1f) missionsScrollRect.verticalNormalizedPosition = 1f;
 		}
 
-		if (skyZoom[0] && !campaignSelected) {
+		if (campaignNumber > 0 && skyZoom[campaignNumber-1] && !campaignSelected) {
 			timer1 -= Time.deltaTime;
 
 			if (timer1 > 0f) {

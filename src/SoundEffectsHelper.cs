@@ -188,6 +188,7 @@ public class SoundEffectsHelper : MonoBehaviour
 			musicReq = -1;
 		} else {
 			musicSource.Stop ();
+			musicSource.clip = null;
 		}
 	}
 
@@ -235,9 +236,10 @@ public class SoundEffectsHelper : MonoBehaviour
 	}
 
 	public void MeteoritAlarm(float volume){
-		// Cancels a fade still running for the stored source, then replaces that reference with a
-		// new looping source.
+		// Cancels a fade still running for the stored source and destroys that source, then
+		// replaces the reference with a new looping source.
 		meteoritAlarmDown = false;
+		if (meteoritAlarmASource != null) {Destroy (meteoritAlarmASource.gameObject);}
 		meteoritAlarmASource = PlayLooped (meteoritAlarm, volume);
 	}
 

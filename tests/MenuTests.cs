@@ -45,6 +45,11 @@ public class MenuTests : GameTest
         Assert.Equal("SSmusicLoop", Find("SINGLETONES/Music").GetComponent<AudioSource>().clip.name);
         Assert.Equal(0, PlayerData.Instance.GetScore());
         Assert.Equal(new[] { 1, 0, 0 }, PlayerData.Instance.GetBonuses());
+        // Menu music stopped and asked for again plays again.
+        SoundEffectsHelper.Instance.StopMusic(false);
+        SoundEffectsHelper.Instance.PlayMenuMusic(true);
+        Do("wait 3");
+        Assert.True(Find("SINGLETONES/Music").GetComponent<AudioSource>().isPlaying);
     }
 
     [Fact]

@@ -111,18 +111,20 @@ public class MissionEndRuleTests : GameTest
         Assert.Equal(3, PlayerData.Instance.GetMissionStatus(1, 2));
     }
 
-    [Fact]
-    public void LastTrainingWinOpensGalaxyOneAndRestartsTraining()
+    [Theory]
+    [InlineData(0, new[] { 0, 0, 1 })]
+    [InlineData(1, new[] { 2, 1, 1 })]
+    public void LastTrainingWinOpensGalaxyOneAndRestartsTrainingTheFirstTime(int openedGalaxy, int[] statuses)
     {
-        PlayerData.Instance.SaveMissionStatus(0, 0, 1);
+        PlayerData.Instance.SaveMissionStatus(0, 0, 2);
         PlayerData.Instance.SaveMissionStatus(0, 1, 1);
         Load("ss_0", 2, 1);
-        PlayerPrefs.SetInt("openedGalaxy", 0);
+        PlayerPrefs.SetInt("openedGalaxy", openedGalaxy);
         End(true);
         Do("wait 5");
         Assert.Equal("SelectMission", Application.loadedLevelName);
         Assert.Equal(1, PlayerData.Instance.GetOpenedGalaxy());
-        Assert.Equal(new[] { 0, 0, 1 }, new[] { 0, 1, 2 }.Select(m => PlayerData.Instance.GetMissionStatus(0, m)));
+        Assert.Equal(statuses, new[] { 0, 1, 2 }.Select(m => PlayerData.Instance.GetMissionStatus(0, m)));
     }
 
     [Fact]

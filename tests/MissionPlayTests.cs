@@ -293,6 +293,13 @@ public class MissionPlayTests : MissionTest
         Do("wait 1");
         Assert.Equal(score - 15, int.Parse(TextOf("Txt_Score")));
         Assert.Equal(lightColor, light.startColor);
+
+        // A meteorite that comes while another one's alarm still sounds replaces that alarm.
+        gameUI.Instance.Meteorit();
+        Do("wait 0.5");
+        gameUI.Instance.Meteorit();
+        Do("wait 0.5");
+        Assert.Single(Live(o => o.name == "meteoritAlarm"));
         Assert.DoesNotContain("Exception", Output);
     }
 }

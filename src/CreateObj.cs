@@ -204,7 +204,7 @@ public class CreateObj : MonoBehaviour {
 		float probabilitySum=0f;
 		if (GO.Count==0){
 			randomPrefab*=MyObjects.All_GO.Length;
-			newGO=Instantiate(MyObjects.All_GO[((int)randomPrefab)]) as GameObject;
+			newGO=Instantiate(MyObjects.All_GO[((int)randomPrefab) % MyObjects.All_GO.Length]) as GameObject;
 		} else {
 			for (int i = 0; i < GO.Count; i++)
 			{

@@ -53,8 +53,8 @@ public class GO_IceCube : MonoBehaviour {
         }
 	}
     void OnMouseUp() {
+        isDragging = false;
 	if (!gameUI.Instance.IsDialog ()) {
-			isDragging = false;
             addForce = true;
             kinematic_timer = 0;
 	}

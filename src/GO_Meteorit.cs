@@ -31,11 +31,11 @@ public class GO_Meteorit : MonoBehaviour
     }
     float timer=0;
     private void Update() {
-        timer += Time.fixedDeltaTime;
+        timer += Time.deltaTime;
         if (timer > 3 & !collided)
         {
             if (!movingForce.enabled) movingForce.enabled = true;
-            GOMeteorit.Rotate((Vector3.up + Vector3.right) * Time.fixedDeltaTime * 100f);
+            GOMeteorit.Rotate((Vector3.up + Vector3.right) * Time.deltaTime * 100f);
             var plus = transform.position - Camera.main.transform.position;
             if (plus.x < gameScript.GetLeftLowBorder().x - 2.5f || plus.x > gameScript.GetRightHighBorder().x + 2.5f || plus.y < gameScript.GetLeftLowBorder().y - 2.5f)
             {//destroy GO

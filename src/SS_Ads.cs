@@ -37,6 +37,7 @@ public class SS_Ads : MonoBehaviour {
 
     public void CreateInterstitialAd ()
 	{
+		if (interstitial != null) interstitial.Destroy();
 		interstitial=new InterstitialAd ("INTERSTITIAL_AD_UNIT_ID");
 
 		AdRequest request = new AdRequest.Builder ()

@@ -40,6 +40,7 @@ public class SpecialEffectsHelper : MonoBehaviour
 	private List<GameObject> plevokPool;
 
 	private List<ParticleSystem> zoomFXPool;
+	private List<ParticleSystem> stonedFXPool;
 	private List<ParticleSystem> dotSparklesPool;
 	private List<ParticleSystem> asteroidExplosionPool;
 	private List<ParticleSystem> iceCubeCreateFXPool;
@@ -113,6 +114,7 @@ public class SpecialEffectsHelper : MonoBehaviour
 		plevokPool = Utility.CreateGO_Pool (plevok, 5, plevokPoolHost.transform);
 
 		zoomFXPool = Utility.CreatePS_Pool(zoomFX, 5, fxPoolHost.transform);
+		stonedFXPool = Utility.CreatePS_Pool(stonedFX, 5, fxPoolHost.transform);
 		dotSparklesPool = Utility.CreatePS_Pool(dotSparkles, 5, fxPoolHost.transform);
 		asteroidExplosionPool = Utility.CreatePS_Pool(asteroidExplosion, 5, fxPoolHost.transform);
 		iceCubeCreateFXPool = Utility.CreatePS_Pool(iceCubeCreateFX, 2, fxPoolHost.transform);
@@ -135,6 +137,7 @@ public class SpecialEffectsHelper : MonoBehaviour
 		plevokPool.Clear ();
 
 		zoomFXPool.Clear();
+		stonedFXPool.Clear();
 		dotSparklesPool.Clear();
 		asteroidExplosionPool.Clear();
 		iceCubeCreateFXPool.Clear ();
@@ -186,14 +189,15 @@ public class SpecialEffectsHelper : MonoBehaviour
 			textMeshes[i].text = "+" + score;
 		}
 
-		// Pushes the second label 0.1 further along z, so the prefab needs at least two children.
-		textMeshes [1].transform.position += new Vector3 (0f, 0f, 0.1f);
+		// Places the second label 0.1 behind the first along z, so the prefab needs at least two
+		// children.
+		textMeshes [1].transform.position = textMeshes [0].transform.position + new Vector3 (0f, 0f, 0.1f);
 
 	}
 
 
 	public void Stoned( Vector3 position){
-		Utility.PlayPS_Pool (zoomFXPool, position + new Vector3 (0f, -0.23f, 2.5f));
+		Utility.PlayPS_Pool (stonedFXPool, position + new Vector3 (0f, -0.23f, 2.5f));
 	}
 
 	public void DotSparkles(Vector3 position){

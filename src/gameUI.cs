@@ -567,7 +567,7 @@ public class gameUI : MonoBehaviour
             curDlgTxt.text = string.Empty;
             if (printText.Length < 100)
             {
-                curDlgPnl.sizeDelta = new Vector2(curDlgPnl.sizeDelta.x, ((int)((printText.Length / 25) + 0.5)) * 20);
+                curDlgPnl.sizeDelta = new Vector2(curDlgPnl.sizeDelta.x, ((int)((printText.Length / 25f) + 0.5)) * 20);
             }
             else
             {
@@ -733,7 +733,7 @@ public class gameUI : MonoBehaviour
             }
         }
 
-        SS_GooglePlayServices.Instance.InGame_Check_Score(score + scoreValue);
+        SS_GooglePlayServices.Instance.InGame_Check_Score(score + addScore);
         SS_GooglePlayServices.Instance.InGame_Check_GOAmount(amountGO);
 
         CheckGoal();

@@ -122,18 +122,18 @@ public class Debriefing : MonoBehaviour {
 	public void OpenNewMissions()
 	{
 		//check status:done or failed
-		int curPlan=gameUI.Instance.galaxyNumber;
+		int curGalaxy=gameUI.Instance.galaxyNumber;
 		int curMission=gameUI.Instance.missionNumber;
 		if (gameUI.Instance.isWinner)
 		{
 			if (Application.loadedLevelName!="DailyMission")
 			{
 				//check last mission in galaxy
-				if (curMission<PlayerData.missionsInGalaxy[curPlan]-1)
+				if (curMission<PlayerData.missionsInGalaxy[curGalaxy]-1)
 				{
-					if (curPlan==0)
+					if (curGalaxy==0)
 					{
-						ScreenFader.Instance.LoadLevel(curPlan, curMission+1, true);
+						ScreenFader.Instance.LoadLevel(curGalaxy, curMission+1, true);
 					}
 					else
 					{
@@ -142,8 +142,8 @@ public class Debriefing : MonoBehaviour {
 				}
 				else 
 				{
-					//open new plan for the first time
-					if (curPlan==0 && PlayerData.Instance.GetOpenedGalaxy()==0)
+					//open new galaxy for the first time
+					if (curGalaxy==0 && PlayerData.Instance.GetOpenedGalaxy()==0)
 					{
 						PlayerData.Instance.SaveOpenedGalaxy(1);
 						for(int i=0;i<PlayerData.missionsInGalaxy[0];i++)
@@ -151,13 +151,13 @@ public class Debriefing : MonoBehaviour {
 							PlayerData.Instance.SaveMissionStatus(0, i, 0);
 						}
 					}
-					SS_GooglePlayServices.Instance.GalaxyCompleted(curPlan);
+					SS_GooglePlayServices.Instance.GalaxyCompleted(curGalaxy);
 					ScreenFader.Instance.LoadLevel("SelectMission", true);
 				}
 				//saving best difficulty reached
-				if (gameUI.Instance.curDifficulty>PlayerData.Instance.GetMissionStatus(curPlan,curMission))
+				if (gameUI.Instance.curDifficulty>PlayerData.Instance.GetMissionStatus(curGalaxy,curMission))
 				{
-					PlayerData.Instance.SaveMissionStatus(curPlan,curMission,gameUI.Instance.curDifficulty);
+					PlayerData.Instance.SaveMissionStatus(curGalaxy,curMission,gameUI.Instance.curDifficulty);
 				}
 			}
 			else

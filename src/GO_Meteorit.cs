@@ -8,7 +8,7 @@ public class GO_Meteorit : MonoBehaviour
     private ConstantForce movingForce;
     List<GameObject> IceCubeinRadius = new List<GameObject>();
     private CameraShake cameraShake;
-    float shakeamount0;
+    float shakeAmount0;
     float shakeDecreaseFactor0;
 	void Start () {
         gameUI.Instance.curMeteorit = gameObject;
@@ -22,7 +22,7 @@ public class GO_Meteorit : MonoBehaviour
         movingForce = GetComponent<ConstantForce>();
         movingForce.force = new Vector3(movingDir.normalized.x * 1000f, movingDir.normalized.y * 1000f, 0f);
         cameraShake = Camera.main.GetComponent<CameraShake>();
-        shakeamount0 = cameraShake.shakeAmount;
+        shakeAmount0 = cameraShake.shakeAmount;
         shakeDecreaseFactor0 = cameraShake.decreaseFactor;
         cameraShake.shakeAmount = 0.05f;
         cameraShake.decreaseFactor = 0;
@@ -36,8 +36,8 @@ public class GO_Meteorit : MonoBehaviour
         {
             if (!movingForce.enabled) movingForce.enabled = true;
             GOMeteorit.Rotate((Vector3.up + Vector3.right) * Time.deltaTime * 100f);
-            var plus = transform.position - Camera.main.transform.position;
-            if (plus.x < gameScript.GetLeftLowBorder().x - 2.5f || plus.x > gameScript.GetRightHighBorder().x + 2.5f || plus.y < gameScript.GetLeftLowBorder().y - 2.5f)
+            var rel_pos = transform.position - Camera.main.transform.position;
+            if (rel_pos.x < gameScript.GetLeftLowBorder().x - 2.5f || rel_pos.x > gameScript.GetRightHighBorder().x + 2.5f || rel_pos.y < gameScript.GetLeftLowBorder().y - 2.5f)
             {//destroy GO
                 cameraShake.shake = 0;
                 DestroyGO();
@@ -84,7 +84,7 @@ public class GO_Meteorit : MonoBehaviour
     {
         gameUI.Instance.ResetPlatformLights();
         cameraShake.decreaseFactor = shakeDecreaseFactor0;
-        cameraShake.shakeAmount = shakeamount0;
+        cameraShake.shakeAmount = shakeAmount0;
         SoundEffectsHelper.Instance.MeteoritAlarmDestroy();
         gameUI.Instance.isMeteoritComing = false;
         Object.Destroy(gameObject);

@@ -243,9 +243,9 @@ public class GO_Script : MonoBehaviour
                                     var rigidbody = c.GetComponent<Rigidbody>();
                                     if (rigidbody)
                                     {
-                                        var diracao = c.transform.position - transform.position;
+                                        var direction = c.transform.position - transform.position;
 
-                                        rigidbody.AddForce(diracao.normalized* 1400);
+                                        rigidbody.AddForce(direction.normalized* 1400);
                                     }
                                 }
                             }
@@ -285,8 +285,8 @@ public class GO_Script : MonoBehaviour
         }
         if (MissionMenu.Instance == null)
         {
-            var plus = transform.position - Camera.main.transform.position;
-            if (plus.x < gameScript.GetLeftLowBorder().x - 0.5f || plus.x > gameScript.GetRightHighBorder().x + 0.5f || plus.y < gameScript.GetLeftLowBorder().y - 0.5f)
+            var rel_pos = transform.position - Camera.main.transform.position;
+            if (rel_pos.x < gameScript.GetLeftLowBorder().x - 0.5f || rel_pos.x > gameScript.GetRightHighBorder().x + 0.5f || rel_pos.y < gameScript.GetLeftLowBorder().y - 0.5f)
             {//destroy GO
                 DestroyGO(true);
             }
@@ -439,8 +439,8 @@ public class GO_Script : MonoBehaviour
         {
             if (collision.relativeVelocity.magnitude > 0.4)
             {
-                bool contacted = false;
-                bool contacted2 = false;
+                bool roped = false;
+                bool alreadyRoped = false;
                 for (int i = 0; i < mouthes.Length; i++)
                 {
                     mouthes[i].sprite = mouth_cheese;
@@ -450,9 +450,9 @@ public class GO_Script : MonoBehaviour
                 Invoke("DefaultSprites", 3);
                 if (gameObject.tag == "hedgehog" && collision.gameObject.GetComponent<Rigidbody>() && collision.gameObject.tag != "IceCube")
                 {
-                    var diracao = collision.gameObject.transform.position - transform.position;
-                    collision.rigidbody.AddForce(diracao.normalized * 400);
-                    GORigidbody.AddForce(-1f * diracao.normalized * 400);
+                    var direction = collision.gameObject.transform.position - transform.position;
+                    collision.rigidbody.AddForce(direction.normalized * 400);
+                    GORigidbody.AddForce(-1f * direction.normalized * 400);
                     SoundEffectsHelper.Instance.PlayPunch(0.4f);
                     SoundEffectsHelper.Instance.PlayVoices(gameObject.tag, "collision", 1.2f);
                 }
@@ -462,10 +462,10 @@ public class GO_Script : MonoBehaviour
                     {
                         if (c.connectedBody == collision.rigidbody)
                         {
-                            contacted = true;
+                            roped = true;
                         }
                     }
-                    if (!contacted)
+                    if (!roped)
                     {
                         SpringJoint sj = gameObject.AddComponent<SpringJoint>();
                         sj.connectedBody = collision.rigidbody;
@@ -476,7 +476,7 @@ public class GO_Script : MonoBehaviour
                     }
                     else
                     {
-                        contacted2 = true;
+                        alreadyRoped = true;
                     }
                 }
                 if (collision.gameObject.tag == "pillow" && !isStoned && gameObject.tag != "pillow")
@@ -497,7 +497,7 @@ public class GO_Script : MonoBehaviour
                     SpecialEffectsHelper.Instance.Stoned(collision.contacts[0].point);
                     SoundEffectsHelper.Instance.PlayVoices(gameObject.tag, "stoned", 1.2f);
                 }
-                if (collision.relativeVelocity.magnitude > 0.7 && !contacted2)
+                if (collision.relativeVelocity.magnitude > 0.7 && !alreadyRoped)
                 {
                     isFaded = true;
                     if (collision.contacts.Length > 0) UpdateMask(collision.contacts[0].point);

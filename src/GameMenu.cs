@@ -6,7 +6,7 @@ public class GameMenu : MonoBehaviour
 {
     Image[] buttonsCircle;
     float[] rotationSpeed;
-    float k1;
+    float rotationScale;
 
     void Awake()
     {
@@ -32,7 +32,7 @@ public class GameMenu : MonoBehaviour
             rotationSpeed[i] = Random.Range(-1.0f, 1.0f);
         }
 
-        k1 = Screen.width / 10.0f;
+        rotationScale = Screen.width / 10.0f;
     }
 
     // Update is called once per frame
@@ -40,7 +40,7 @@ public class GameMenu : MonoBehaviour
     {
         for (int i = 0; i < buttonsCircle.Length; i++)
         {
-            buttonsCircle[i].transform.Rotate(new Vector3(0, 0, Time.deltaTime * rotationSpeed[i] * k1));
+            buttonsCircle[i].transform.Rotate(new Vector3(0, 0, Time.deltaTime * rotationSpeed[i] * rotationScale));
         }
     }
 

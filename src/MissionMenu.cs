@@ -20,7 +20,7 @@ public class MissionMenu : MonoBehaviour
 	public Transform mainNebula;
 	public float speed = 1.4f;
 	private bool[] skyZoom = new bool[3];
-	private float n;
+	private float framesLeft;
 	/// <summary>
 	/// True until OpenMission first runs during the zoom, so earlier missions are cleared only
 	/// once.
@@ -39,11 +39,11 @@ public class MissionMenu : MonoBehaviour
 	private string galaxy, missionWord, mission, choose;
 	private int missionWordCounter;
 	/// <summary>
-	/// timer1 counts the zoom down from 1.3 s; timerText paces the label retyping;
+	/// zoomTimer counts the zoom down from 1.3 s; timerText paces the label retyping;
 	/// puzzlesAwayCounter is seconds since the scatter began; timerScreenMov delays auto-centring
 	/// after a drag; timeToTap is idle time before the tap hint.
 	/// </summary>
-	private float timer1 = 1.3f, timerText, puzzlesAwayCounter, timerScreenMov, timeToTap;
+	private float zoomTimer = 1.3f, timerText, puzzlesAwayCounter, timerScreenMov, timeToTap;
 	/// <summary>
 	/// Starting tilt and offset of the first galaxy image and the camera field of view, captured in
 	/// Start as the amounts the zoom removes.
@@ -57,7 +57,7 @@ public class MissionMenu : MonoBehaviour
 	/// <summary>
 	/// Auto-centring gain: 3 normally, 1.5 while a touch is held.
 	/// </summary>
-	private float k1 = 3.0f;
+	private float centringGain = 3.0f;
 
 	public CanvasGroup missionCanvas;
 	public Image[] campaignGalaxy;
@@ -159,10 +159,10 @@ public class MissionMenu : MonoBehaviour
 	
 	// Update is called once per frame
 	void Update () {
-		// Frames left in the zoom at the current frame rate: with timer1 1.3 and 0.02 s frames n
-		// is 65, so that frame moves the galaxy by 1/65 of its starting offset; as timer1 falls n
-		// shrinks and steps grow.
-		n = timer1 / Time.deltaTime;
+		// Frames left in the zoom at the current frame rate: with zoomTimer 1.3 and 0.02 s frames
+		// framesLeft is 65, so that frame moves the galaxy by 1/65 of its starting offset; as zoomTimer
+		// falls framesLeft shrinks and steps grow.
+		framesLeft = zoomTimer / Time.deltaTime;
 
 		if (!campaignSelected) {
 			transform.Rotate (new Vector3 (0, 0, -0.5f * Time.deltaTime * speed));
@@ -178,12 +178,12 @@ public class MissionMenu : MonoBehaviour
 
 		if (Input.GetMouseButtonDown(0) && campaignSelected) {
 			isDragging = true;
-			k1 = 1.5f;
+			centringGain = 1.5f;
 		}
 
 		if (Input.GetMouseButtonUp(0) && campaignSelected) {
 			isDragging = false;
-			k1 = 3.0f;
+			centringGain = 3.0f;
 			// After release, auto-centring waits 1.5 s before pulling the view again.
 			timerScreenMov = 1.5f;
 		}
@@ -194,8 +194,8 @@ public class MissionMenu : MonoBehaviour
 
 		if (!isDragging && campaignSelected && timerScreenMov <= 0f && !Settings_Game.Instance.AnyPause()) {
 			// The current planet's viewport offset from the centre nudges the scroll position,
-			// clamped to 0..1. A planet at x 0.7 on a 1000 pixel wide screen with k1 3 moves it by
-			// 0.2 × 0.02 × 3 = 0.012 per frame; both axes scale by Screen.width.
+			// clamped to 0..1. A planet at x 0.7 on a 1000 pixel wide screen with centringGain 3 moves it
+			// by 0.2 × 0.02 × 3 = 0.012 per frame; both axes scale by Screen.width.
 			Vector3 screenPoint = Camera.main.WorldToViewportPoint(missionPlanets[missionNumber].transform.position);
 			// Idle time counts only while auto-centring runs; every 8 s it shows the tap hint on
 			// the current mission.
@@ -205,38 +205,38 @@ public class MissionMenu : MonoBehaviour
 				timeToTap = 0f;
 			}
 
-			missionsScrollRect.horizontalNormalizedPosition += (screenPoint.x - 0.5f) * (Screen.width / 50000f) * k1;
+			missionsScrollRect.horizontalNormalizedPosition += (screenPoint.x - 0.5f) * (Screen.width / 50000f) * centringGain;
 			if (missionsScrollRect.horizontalNormalizedPosition < 0f) missionsScrollRect.horizontalNormalizedPosition = 0f;
 			if (missionsScrollRect.horizontalNormalizedPosition > 1f) missionsScrollRect.horizontalNormalizedPosition = 1f;
 
-			missionsScrollRect.verticalNormalizedPosition += (screenPoint.y - 0.5f) * (Screen.width / 50000f) * k1;
+			missionsScrollRect.verticalNormalizedPosition += (screenPoint.y - 0.5f) * (Screen.width / 50000f) * centringGain;
 			if (missionsScrollRect.verticalNormalizedPosition < 0f) missionsScrollRect.verticalNormalizedPosition = 0f;
 			if (missionsScrollRect.verticalNormalizedPosition > 1f) missionsScrollRect.verticalNormalizedPosition = 1f;
 		}
 
 		if (campaignNumber > 0 && skyZoom[campaignNumber-1] && !campaignSelected) {
-			timer1 -= Time.deltaTime;
+			zoomTimer -= Time.deltaTime;
 
-			if (timer1 > 0f) {
+			if (zoomTimer > 0f) {
 				// Camera tilt per frame is -2·timer1², fastest at the start and easing toward
 				// zero.
-				skyCamera.transform.Rotate(new Vector3(timer1*timer1*-2f, 0f, 0f));
+				skyCamera.transform.Rotate(new Vector3(zoomTimer*zoomTimer*-2f, 0f, 0f));
 
 				for (int i = 0; i < campaignGalaxy.Length; i++) {
 					if (i == campaignNumber-1) {
-						campaignGalaxy[i].rectTransform.localPosition += new Vector3(-campaignPositionX/n, -campaignPositionY/n, 0);
-						campaignGalaxy[i].rectTransform.Rotate(new Vector3(-campaignRotationX/n, 0, 0));
+						campaignGalaxy[i].rectTransform.localPosition += new Vector3(-campaignPositionX/framesLeft, -campaignPositionY/framesLeft, 0);
+						campaignGalaxy[i].rectTransform.Rotate(new Vector3(-campaignRotationX/framesLeft, 0, 0));
 						if (campaignGalaxy[i].rectTransform.localScale.x < 50f) {
-							// The growth factor rises as timer1 falls, e.g. 1.09 per frame at
-							// timer1 1.0; past scale 50 the image is hidden.
-							campaignGalaxy[i].rectTransform.localScale *= 1f + (1.3f - timer1)*0.3f;
+							// The growth factor rises as zoomTimer falls, e.g. 1.09 per frame at
+							// zoomTimer 1.0; past scale 50 the image is hidden.
+							campaignGalaxy[i].rectTransform.localScale *= 1f + (1.3f - zoomTimer)*0.3f;
 						} else {
 							campaignGalaxy[i].gameObject.SetActive(false);
 						}
-						if (timer1 < 0.5f) {
-							// Over the last half second the galaxy's alpha falls from 1 at timer1
+						if (zoomTimer < 0.5f) {
+							// Over the last half second the galaxy's alpha falls from 1 at zoomTimer
 							// 0.5 to 0 at the end.
-							campaignGalaxy[i].color = new Color(1f,1f,1f, timer1*2f);
+							campaignGalaxy[i].color = new Color(1f,1f,1f, zoomTimer*2f);
 							// One-time setup on the first frame under 0.5 s: shows the map, spawns
 							// a random prefab from Resources/Prefabs/GO, zeroes the mission canvas
 							// alpha and moves the star layer into it.
@@ -249,7 +249,7 @@ public class MissionMenu : MonoBehaviour
 								starsFront.transform.SetParent(missionCanvas.transform);
 								starsFront.rectTransform.localScale = new Vector3(6f, 3f, 1f);
 							}
-							missionCanvas.alpha += (0.5f - timer1)*2f;
+							missionCanvas.alpha += (0.5f - zoomTimer)*2f;
 
 							if (firstCall) {
 								OpenMission();
@@ -260,10 +260,10 @@ public class MissionMenu : MonoBehaviour
 					} else {
 						// Other galaxies move five times as fast along the same offset, leaving
 						// the view.
-						campaignGalaxy[i].rectTransform.localPosition += new Vector3(5*-campaignPositionX/n, 5*-campaignPositionY/n, 0);
+						campaignGalaxy[i].rectTransform.localPosition += new Vector3(5*-campaignPositionX/framesLeft, 5*-campaignPositionY/framesLeft, 0);
 					}
 				}
-				skyCamera.fieldOfView -= (skyCameraFOV - 50f)/n;
+				skyCamera.fieldOfView -= (skyCameraFOV - 50f)/framesLeft;
 			} else {
 				for (int i = 0; i < campaignGalaxy.Length; i++) {
 					campaignGalaxy[i].color = new Color(1f,1f,1f, 0f);

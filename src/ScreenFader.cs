@@ -27,7 +27,7 @@ public class ScreenFader : MonoBehaviour {
     /// <summary>
     /// Alpha moves 1.8 per second, so a full fade takes about 0.56 s.
     /// </summary>
-    private const float fadeTimer = 1.8f;
+    private const float fadeSpeed = 1.8f;
 
     private string levelName = string.Empty;
 
@@ -84,7 +84,7 @@ public class ScreenFader : MonoBehaviour {
 
     void FixedUpdate() {
         if (fadeReq == 1f && canvas.enabled) {
-            canvasGroup.alpha -= fadeTimer * Time.fixedDeltaTime;
+            canvasGroup.alpha -= fadeSpeed * Time.fixedDeltaTime;
             if (canvasGroup.alpha <= 0f) {
                 canvasGroup.alpha = 0f;
                 canvas.enabled = false;
@@ -93,25 +93,25 @@ public class ScreenFader : MonoBehaviour {
                 // The zoom starts automatically only when a galaxy above 0 is opened and its first
                 // unplayed mission is past 0.
                 if (Application.loadedLevelName == "SelectMission") {
-                    int tempCampaignNumber = PlayerData.Instance.GetOpenedGalaxy();
-                    int tempLastMission = PlayerData.Instance.GetLastMission(tempCampaignNumber);
-                    if (tempCampaignNumber > 0 && tempLastMission > 0 && MissionMenu.Instance != null)
-                        MissionMenu.Instance.LoadCampaign(tempCampaignNumber);
+                    int openedGalaxy = PlayerData.Instance.GetOpenedGalaxy();
+                    int lastMission = PlayerData.Instance.GetLastMission(openedGalaxy);
+                    if (openedGalaxy > 0 && lastMission > 0 && MissionMenu.Instance != null)
+                        MissionMenu.Instance.LoadCampaign(openedGalaxy);
                 }
             }
         } else if (fadeReq < 1f) {
-            float alpha1 = 1f - fadeReq;
+            float targetAlpha = 1f - fadeReq;
 
             // Alpha steps toward the target once per fixed step and snaps when within one step; at
             // full cover with a pending scene the load starts and the name is cleared.
-            if (canvasGroup.alpha > alpha1 + fadeTimer * Time.fixedDeltaTime) {
-                canvasGroup.alpha -= fadeTimer * Time.fixedDeltaTime;
-            } else if (canvasGroup.alpha < alpha1 - fadeTimer * Time.fixedDeltaTime) {
-                canvasGroup.alpha += fadeTimer * Time.fixedDeltaTime;
+            if (canvasGroup.alpha > targetAlpha + fadeSpeed * Time.fixedDeltaTime) {
+                canvasGroup.alpha -= fadeSpeed * Time.fixedDeltaTime;
+            } else if (canvasGroup.alpha < targetAlpha - fadeSpeed * Time.fixedDeltaTime) {
+                canvasGroup.alpha += fadeSpeed * Time.fixedDeltaTime;
             } else {
-                canvasGroup.alpha = alpha1;
+                canvasGroup.alpha = targetAlpha;
                 if (fadeReq == 0f && levelName != string.Empty) {
-                    SyncLoadLevel(levelName);
+                    AsyncLoadLevel(levelName);
                     levelName = string.Empty;
                 }
             }
@@ -172,7 +172,7 @@ public class ScreenFader : MonoBehaviour {
         return levelName != string.Empty || async != null;
     }
 
-    void SyncLoadLevel(string levelName) {    
+    void AsyncLoadLevel(string levelName) {    
         async = Application.LoadLevelAsync(levelName);
         Load();
     }

@@ -270,9 +270,9 @@ public class SoundEffectsHelper : MonoBehaviour
 
 	public void CarrotGrowth(){
 		
-		// PlayWithParams only builds the source; the caller plays it and schedules the
+		// CreateFXSource only builds the source; the caller plays it and schedules the
 		// GameObject's destruction after the clip length.
-		AudioSource source = PlayWithParams (carrotGrowth, 1f);
+		AudioSource source = CreateFXSource (carrotGrowth, 1f);
 		source.outputAudioMixerGroup = fxGroup;
 		source.pitch = Random.Range (0.8f, 1.2f);
 		source.Play ();
@@ -280,7 +280,7 @@ public class SoundEffectsHelper : MonoBehaviour
 	}
 
 	public void AmkaPlevok(){
-		AudioSource source = PlayWithParams (amkaPlevok, 1f);
+		AudioSource source = CreateFXSource (amkaPlevok, 1f);
 		source.outputAudioMixerGroup = fxGroup;
 		source.pitch = Random.Range (0.8f, 1.2f);
 		source.Play ();
@@ -331,7 +331,7 @@ public class SoundEffectsHelper : MonoBehaviour
 	/// Creates a new GameObject named after the clip, holding an AudioSource that is set up on the
 	/// FX group but not playing. Every caller must play it and destroy the object.
 	/// </summary>
-	private AudioSource PlayWithParams(AudioClip clip, float volume){
+	private AudioSource CreateFXSource(AudioClip clip, float volume){
 		GameObject soundGameObject = new GameObject(clip.name);
 		AudioSource source = soundGameObject.AddComponent<AudioSource>();
 		source.outputAudioMixerGroup = fxGroup;
@@ -346,7 +346,7 @@ public class SoundEffectsHelper : MonoBehaviour
 		// Punch5. A missing clip is skipped silently.
 		AudioClip clip = Resources.Load("Sounds/Punch/Punch" + Random.Range(1, 6)) as AudioClip;
 		if (clip != null) {
-			AudioSource source = PlayWithParams(clip, volume);
+			AudioSource source = CreateFXSource(clip, volume);
 			source.outputAudioMixerGroup = fxGroup;
 			// Volume varies by a third either way: 0.6, for example, gives 0.4 to 0.8.
 			source.volume = Random.Range(volume - volume/3f, volume + volume/3f);
@@ -360,7 +360,7 @@ public class SoundEffectsHelper : MonoBehaviour
     {
 		AudioClip clip = Resources.Load("Sounds/Pick/Pick" + Random.Range(1, 4)) as AudioClip;
 		if (clip != null) {
-			AudioSource source = PlayWithParams(clip, volume);
+			AudioSource source = CreateFXSource(clip, volume);
 			source.outputAudioMixerGroup = fxGroup;
 			source.volume = Random.Range(volume - volume/3f, volume + volume/3f);
 			source.pitch = Random.Range(0.8f, 1.2f);
@@ -371,7 +371,7 @@ public class SoundEffectsHelper : MonoBehaviour
 
 	private AudioSource PlayLooped(AudioClip clip, float volume)
     {
-		AudioSource source = PlayWithParams (clip, volume);
+		AudioSource source = CreateFXSource (clip, volume);
 		source.outputAudioMixerGroup = fxGroup;
 		source.loop = true;
 		source.Play();
@@ -383,7 +383,7 @@ public class SoundEffectsHelper : MonoBehaviour
 		// character, so it never matches the name check in PlayVoices.
 		AudioClip clip = Resources.Load ("Sounds/Voices/" + name + "_normal" + Random.Range(1, 3)) as AudioClip;
 		if (clip != null) {
-			AudioSource source = PlayWithParams(clip, volume);
+			AudioSource source = CreateFXSource(clip, volume);
 			source.outputAudioMixerGroup = fxGroup;
 			source.transform.parent = MyObjects.VoicesFolder;
 			source.pitch = Random.Range(0.94f, 1.17f);

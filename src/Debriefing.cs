@@ -162,8 +162,7 @@ public class Debriefing : MonoBehaviour {
 			}
 			else
 			{
-				int[] dailyBonuses=new int[3];
-				dailyBonuses=PlayerData.Instance.GetBonuses();
+				int[] dailyBonuses=PlayerData.Instance.GetBonuses();
 				dailyBonuses[0]=dailyBonuses[0]+3;
 				dailyBonuses[1]=dailyBonuses[1]+1;
 				dailyBonuses[2]=dailyBonuses[2]+2;	

@@ -119,7 +119,7 @@ public class GO_Script : MonoBehaviour
             }
             if (isFree && MissionMenu.Instance == null)
             {
-                if (Hints.Instance.gameObject.GetComponent<Hints>().enabled)
+                if (Hints.Instance.enabled)
                 {
                     Hints.Instance.timeToTapGO = 0f;
                     if (turnOffPause)
@@ -328,7 +328,7 @@ public class GO_Script : MonoBehaviour
         var goDictionary = new Dictionary<string, int>();
         float IceCubeVolume = GOVolume(gameObject);
         gameUI.Instance.isFreezing = false;
-        if (Hints.Instance.gameObject.GetComponent<Hints>().enabled)
+        if (Hints.Instance.enabled)
         {
             Hints.Instance.timeToFreezeGO = 0f;
             Hints.Instance.timeToTapGO -= 5f;

@@ -46,7 +46,7 @@ public class Hints : MonoBehaviour
 		freezeBtnPos = new Vector2 (0, gameUI.Instance.bonusFreezing.transform.position.y);
 
 
-		fastHints = gameUI.Instance.pnl_Hints.transform.FindChild ("Fast_Hints").transform;
+		fastHints = gameUI.Instance.pnl_Hints.transform.FindChild ("Fast_Hints");
 
 		missionGoals = MissionGoals.Instance.GetMissionGoals ();
 

@@ -117,7 +117,7 @@ public class MissionMenu : MonoBehaviour
 		// The map stays hidden until the zoom is within 0.5 s of its end.
 		missionsScrollRect.gameObject.SetActive(false);
 
-		for (int i = 0; i < 3; i++) {
+		for (int i = 0; i < skyZoom.Length; i++) {
 			 skyZoom[i] = false;
 		}
 
@@ -363,7 +363,7 @@ public class MissionMenu : MonoBehaviour
 			gameUI.Instance.curDifficulty = 1;
 			ScreenFader.Instance.LoadLevel(campaignNumber, number, true);
 		} else {
-			Settings_Game.Instance.veteranDiffBtn.interactable = PlayerData.Instance.GetMissionStatus(campaignNumber, number) > 1 ? true : false;
+			Settings_Game.Instance.veteranDiffBtn.interactable = PlayerData.Instance.GetMissionStatus(campaignNumber, number) > 1;
 			Settings_Game.Instance.loadingMission = number;
 			Settings_Game.Instance.Pause(7);	// pause for choosing difficulty
 		}

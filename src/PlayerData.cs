@@ -152,8 +152,7 @@ public class PlayerData : MonoBehaviour
         // Clears every key, FirstRun included, then starts with one asteroids bonus and none of
         // the others.
         PlayerPrefs.DeleteAll();
-        int[] temp = new int[] {1, 0, 0};
-        SaveBonuses(temp);
+        SaveBonuses(new int[] {1, 0, 0});
     }
 
     void Start()
@@ -232,8 +231,7 @@ public class PlayerData : MonoBehaviour
 
     public void SaveDailyTimer(TimeSpan timer)
     {
-        string temp = timer.Ticks.ToString();
-        PlayerPrefs.SetString("DailyTimer", temp);
+        PlayerPrefs.SetString("DailyTimer", timer.Ticks.ToString());
     }
 
     /// <summary>

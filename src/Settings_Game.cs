@@ -225,10 +225,9 @@ public class Settings_Game : MonoBehaviour {
 
                 case 5:
                 {
-                    int temp1 =  PlayerData.Instance.GetLastMission(0);
                     Text text1 = askForTrainingPnl.transform.FindChild("Text1").GetComponent<Text>();
                     Text text2 = askForTrainingPnl.transform.FindChild("Text2").GetComponent<Text>();
-                    if(temp1 == 0)
+                    if(PlayerData.Instance.GetLastMission(0) == 0)
                     {
                         text1.text = Localization.Instance.dict_menu2["Training_0"];
                         text2.text = Localization.Instance.dict_menu2["Training_1"];
@@ -573,9 +572,8 @@ public class Settings_Game : MonoBehaviour {
 
         if(yes)// Load training mission
         {
-            int temp = PlayerData.Instance.GetLastMission(0);
             Pause(5);
-            ScreenFader.Instance.LoadLevel(0, temp, true);
+            ScreenFader.Instance.LoadLevel(0, PlayerData.Instance.GetLastMission(0), true);
         }
         else//exit training panel and show next one
         {

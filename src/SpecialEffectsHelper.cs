@@ -161,9 +161,7 @@ public class SpecialEffectsHelper : MonoBehaviour
 	}
 
 	public GameObject Asteroid (){
-		GameObject asteroid = Utility.GetGO_Pool (asteroidPool, Vector3.zero);
-
-		return asteroid;
+		return Utility.GetGO_Pool (asteroidPool, Vector3.zero);
 	}
 
 	public GameObject IceCube(Vector3 position){
@@ -265,9 +263,7 @@ public class SpecialEffectsHelper : MonoBehaviour
 	private GameObject instantiate(GameObject prefab, Vector3 position)
     {
 		// Plain instantiation with no timed destroy, used for interface pieces that callers keep.
-		GameObject GOsystem = Instantiate(prefab, position, Quaternion.identity) as GameObject;
-		
-		return GOsystem;
+		return Instantiate(prefab, position, Quaternion.identity) as GameObject;
 	}
 
 }

@@ -155,11 +155,11 @@ public class Wiki : MonoBehaviour
 
 		if (mainPnl.anchoredPosition.x > mainPnl.rect.width)
         {
-			mainPnl.GetComponent<RectTransform> ().anchoredPosition = new Vector2 (mainPnl.rect.width, 0);
+			mainPnl.anchoredPosition = new Vector2 (mainPnl.rect.width, 0);
 		}
 		if (mainPnl.anchoredPosition.x < -mainPnl.rect.width)
         {
-			mainPnl.GetComponent<RectTransform> ().anchoredPosition = new Vector2 (-mainPnl.rect.width, 0);
+			mainPnl.anchoredPosition = new Vector2 (-mainPnl.rect.width, 0);
 		}
 
 		if (lerpCard) {
@@ -213,7 +213,7 @@ public class Wiki : MonoBehaviour
 		card [1] = mainPnl.GetChild (0).GetComponent<RectTransform> ();
 		mainPnl.anchoredPosition = Vector2.zero;
 
-		for (int i = 0; i < 3; i+= 2) {
+		for (int i = 0; i < card.Length; i+= 2) {
 			card [i] = SpecialEffectsHelper.Instance.Wiki_TopPnl ().GetComponent<RectTransform>();
 			card [i].SetParent (mainPnl, false);
 			card [i].anchoredPosition = new Vector2 (-card [1].rect.width + i * card [1].rect.width, 0);

@@ -694,7 +694,6 @@ public class gameUI : MonoBehaviour
     }
     public void SetDialogs(Queue<string> dialogs_)
     {
-        dialogs = new Queue<string>();
         dialogs = dialogs_;
     }
 
@@ -766,7 +765,7 @@ public class gameUI : MonoBehaviour
             Transform child = missionGoalsFolder.transform.GetChild(i);
             if (collectedGO.ContainsKey(goal.Key))
             {
-                float d = (float)collectedGO[goal.Key] / (float)missionGoals[goal.Key];
+                float d = (float)collectedGO[goal.Key] / missionGoals[goal.Key];
                 child.GetChild(1).GetComponent<Image>().fillAmount = d;
                 string txt = collectedGO[goal.Key].ToString() + "/" + missionGoals[goal.Key].ToString();
                 child.GetChild(2).GetComponent<Text>().text = txt;
@@ -846,7 +845,7 @@ public class gameUI : MonoBehaviour
     //Freezer and meteorit events
     public void Freezing()
     {
-        if (Hints.Instance.gameObject.GetComponent<Hints>().enabled)
+        if (Hints.Instance.enabled)
         {
             Hints.Instance.timeToFreeze = 0;
         }
@@ -861,7 +860,7 @@ public class gameUI : MonoBehaviour
 
         if (!btn_Freezing.IsInteractable() && !isFreezing)
         {
-            var step = (float)value / (scoreToFreeze * curDifficulty * 1.5f - 5);
+            var step = value / (scoreToFreeze * curDifficulty * 1.5f - 5);
             if (galaxyNumber == 0)
             {
                 step *= 1.7f;

@@ -96,7 +96,7 @@ public class Utility : MonoBehaviour {
 		
 		for (int i = 0; i < num; i++) {
 			GameObject go = (GameObject)GameObject.Instantiate (prefab);
-			go.gameObject.SetActive(false);
+			go.SetActive(false);
 			go.transform.SetParent (parent);
 			pool.Add(go);
 		
@@ -113,7 +113,7 @@ public class Utility : MonoBehaviour {
 		
 		for (int i = 0; i < num; i++) {
 			GameObject go = (GameObject)GameObject.Instantiate (prefab[UnityEngine.Random.Range(0, prefab.Length)]);
-			go.gameObject.SetActive(false);
+			go.SetActive(false);
 			go.transform.SetParent (parent);
 			pool.Add(go);
 			
@@ -160,15 +160,15 @@ public class Utility : MonoBehaviour {
 
         if (pool.Count > 0)
         {
-            GameObject particle = (GameObject)Instantiate(pool[0]);
-            particle.gameObject.SetActive(false);
-            particle.transform.SetParent(pool[0].transform.parent);
-            pool.Add(particle);
+            GameObject go = (GameObject)Instantiate(pool[0]);
+            go.SetActive(false);
+            go.transform.SetParent(pool[0].transform.parent);
+            pool.Add(go);
 
-            particle.transform.position = position;
-            particle.gameObject.SetActive(true);
+            go.transform.position = position;
+            go.SetActive(true);
 
-            return particle;
+            return go;
         }
         else
         {

@@ -1,4 +1,4 @@
-// The host's commands (DESIGN.md section 3): each plays one input or reads the screen, and returns what it printed.
+// The host's commands: each plays one input or reads the screen, and returns what it printed.
 using System;
 using System.Collections.Generic;
 using System.Globalization;

@@ -1,5 +1,5 @@
 // The game's scenes and prefabs, built in code (no engine scenes came with the scripts): the objects that
-// the scripts look up or hold in fields, as listed in SCENES.md. Art and sound are blank placeholders.
+// the scripts look up or hold in fields. Art and sound are blank placeholders.
 using System;
 using System.Linq;
 using UnityEngine;

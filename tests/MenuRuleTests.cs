@@ -1,4 +1,4 @@
-// The rules, branches and error paths the menu jobs rest on, one class per game class.
+// The rules, branches and error paths the menus rest on, one class per game class.
 using System;
 using System.Collections.Generic;
 using System.Linq;

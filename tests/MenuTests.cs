@@ -1,4 +1,4 @@
-// Jobs 1 to 10 of JOBS.md (Menus), each played from the logo through the host's taps, drags, keys and waits.
+// The menus, each played from the logo through the host's taps, drags, keys and waits.
 using System;
 using System.IO;
 using System.Linq;
@@ -25,7 +25,7 @@ public class MenuTests : GameTest
     }
 
     [Fact]
-    public void Job1_Start_LogoFadesThroughLoadingIntoMenu_FirstRunWipesPrefs()
+    public void Start_LogoFadesThroughLoadingIntoMenu_FirstRunWipesPrefs()
     {
         // Prefs without the first-run mark, read at the next launch.
         PlayerPrefs.DeleteAll();
@@ -53,7 +53,7 @@ public class MenuTests : GameTest
     }
 
     [Fact]
-    public void Job2_MainMenuPanels_OpenAndCloseRateLeaderboardsExit()
+    public void MainMenuPanels_OpenAndCloseRateLeaderboardsExit()
     {
         ToMenu();
         string[,] panels =
@@ -83,7 +83,7 @@ public class MenuTests : GameTest
     [Theory]
     [InlineData("Btn_Yes", "ss_0", 0)]
     [InlineData("Btn_No", "GameMenu", 1)]
-    public void Job3_PlayFirstTime_TrainingQuestion(string answer, string scene, int openedGalaxy)
+    public void PlayFirstTime_TrainingQuestion(string answer, string scene, int openedGalaxy)
     {
         ToMenu();
         Do("tap Btn_Play");
@@ -99,7 +99,7 @@ public class MenuTests : GameTest
     [InlineData("Btn_Pyramid", "PyramidMission", 2, 0)]
     [InlineData("Btn_Daily", "DailyMission", 1, 0)]
     [InlineData("Btn_Training", "ss_0", 1, 2)]
-    public void Job4_ModeChoice_LoadsItsScene(string button, string scene, int difficulty, int mission)
+    public void ModeChoice_LoadsItsScene(string button, string scene, int difficulty, int mission)
     {
         PlayerPrefs.SetInt("openedGalaxy", 1);
         PlayerPrefs.SetInt("missionStatus00", 1);
@@ -114,7 +114,7 @@ public class MenuTests : GameTest
     }
 
     [Fact]
-    public void Job5_MissionMap_FirstVisit_ZoomRetypeAndUnplayedMission()
+    public void MissionMap_FirstVisit_ZoomRetypeAndUnplayedMission()
     {
         PlayerPrefs.SetInt("openedGalaxy", 1);
         ToMenu();
@@ -136,7 +136,7 @@ public class MenuTests : GameTest
     }
 
     [Fact]
-    public void Job5_MissionMap_LaterVisit_ZoomsByItself_PlayedMissionAtChosenDifficulty()
+    public void MissionMap_LaterVisit_ZoomsByItself_PlayedMissionAtChosenDifficulty()
     {
         ToMapWithProgress();
         Assert.Equal("Select Mission", TextOf("ChooseText"));
@@ -152,9 +152,9 @@ public class MenuTests : GameTest
         Assert.Equal(0, gameUI.Instance.missionNumber);
     }
 
-    // The harmless mistake of job 5.
+    // A harmless mistake: a tap on a planet past the first unplayed mission.
     [Fact]
-    public void Job5_MissionPastFirstUnplayed_DoesNothing()
+    public void MissionPastFirstUnplayed_DoesNothing()
     {
         ToMapWithProgress();
         Do("tap Planet3", "wait 3");
@@ -163,7 +163,7 @@ public class MenuTests : GameTest
     }
 
     [Fact]
-    public void Job6_Settings_SlidersHintsAndBackKeyInMenus()
+    public void Settings_SlidersHintsAndBackKeyInMenus()
     {
         PlayerPrefs.SetInt("openedGalaxy", 1);
         PlayerPrefs.SetInt("missionStatus10", 1);
@@ -187,7 +187,7 @@ public class MenuTests : GameTest
     }
 
     [Fact]
-    public void Job6_Settings_InMission_BackKeyPauses_RestartClears_MainMenuReturns()
+    public void Settings_InMission_BackKeyPauses_RestartClears_MainMenuReturns()
     {
         ToMenu();
         Do("tap Btn_Play", "tap AskForTrainingPnl/Btn_No", "tap Btn_Pyramid", "wait 4", "tap Pnl_Hints", "wait 6");
@@ -207,7 +207,7 @@ public class MenuTests : GameTest
     }
 
     [Fact]
-    public void Job7_Shop_ScoreBonusesSwitchBuyRefusedPurchaseSoundtrack()
+    public void Shop_ScoreBonusesSwitchBuyRefusedPurchaseSoundtrack()
     {
         PlayerPrefs.SetInt("Score", 1200);
         ToMenu();
@@ -228,9 +228,9 @@ public class MenuTests : GameTest
         Assert.Contains("opened URL https://play.google.com/store/music/", Output);
     }
 
-    // The harmless mistake of job 7.
+    // A harmless mistake: a tap on a bonus that costs more than the score.
     [Fact]
-    public void Job7_BonusAboveScore_CannotBeBought()
+    public void BonusAboveScore_CannotBeBought()
     {
         PlayerPrefs.SetInt("Score", 600);
         ToMenu();
@@ -241,7 +241,7 @@ public class MenuTests : GameTest
     }
 
     [Fact]
-    public void Job8_Monstroclopedia_CardsSwipesAndStamps()
+    public void Monstroclopedia_CardsSwipesAndStamps()
     {
         PlayerPrefs.SetInt("vaza", 7);
         PlayerPrefs.SetInt("hedgehog", 2);
@@ -267,7 +267,7 @@ public class MenuTests : GameTest
     }
 
     [Fact]
-    public void Job9_HowToPlay_AllCards_NextPrevSwipeDotsAndSounds()
+    public void HowToPlay_AllCards_NextPrevSwipeDotsAndSounds()
     {
         ToMenu();
         Do("tap Btn_HowToPlay");
@@ -289,7 +289,7 @@ public class MenuTests : GameTest
     }
 
     [Fact]
-    public void Job9_HowToPlay_TrainingHelpShowsThatMissionsCards()
+    public void HowToPlay_TrainingHelpShowsThatMissionsCards()
     {
         PlayerPrefs.SetInt("TurnOffHints", 1);
         ToMenu();
@@ -303,14 +303,14 @@ public class MenuTests : GameTest
     }
 }
 
-// Job 10: the system language is read as the game starts, so it is set before the base constructor starts it.
+// In Russian: the system language is read as the game starts, so it is set before the base constructor starts it.
 public class RussianMenuTests : GameTest
 {
     readonly bool russian = Russian();
     static bool Russian() { Environment.SetEnvironmentVariable("LANG", "ru_RU.UTF-8"); return true; }
 
     [Fact]
-    public void Job10_Russian_MenuPauseShopHintsDebriefingAndDialogsTranslated()
+    public void Russian_MenuPauseShopHintsDebriefingAndDialogsTranslated()
     {
         Do("wait 1");
         Assert.Equal("НАЖМИ НА ЭКРАН", TextOf("LogoScreen/Txt"));

@@ -1,4 +1,4 @@
-// The rules that jobs 18-24 rest on, one region per class: MissionGoals and MissionAddProperties per galaxy and
+// The rules that a mission's end rests on, one region per class: MissionGoals and MissionAddProperties per galaxy and
 // difficulty, CreateObj's probabilities, Debriefing.OpenNewMissions' branches, DailyTimer, the time-up and Pyramid
 // endings of gameUI.MissionComplete, and Game.CheckScale.
 using System;

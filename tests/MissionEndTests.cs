@@ -1,4 +1,4 @@
-// Jobs 18-24 of JOBS.md (camera zoom, mission end, debriefing, daily mission, pause, reset, ads), each played
+// Camera zoom, mission end, debriefing, daily mission, pause, reset and ads, each played
 // from the logo through taps, drags and waits.
 using System;
 using System.Linq;

@@ -1,4 +1,4 @@
-// The rules that jobs 11-17 rest on, per class, each in a mission reached as a player reaches it.
+// The rules that playing a mission rests on, per class, each in a mission reached as a player reaches it.
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;

@@ -1,4 +1,4 @@
-// Jobs 11-17 (JOBS.md, Missions): played from the logo through the scripts' own code by taps, drags, contacts and waits.
+// Missions: played from the logo through the scripts' own code by taps, drags, contacts and waits.
 using System;
 using System.Linq;
 using UnityEngine;

@@ -42,6 +42,9 @@ public static class Commands
 
     static bool IsTemplate(GameObject go) { return go.transform.root.name == "Templates"; }
 
+    // What show lists and numbers as name#N: each active world object with a collider.
+    static bool IsWorldObject(GameObject go) { return go.activeInHierarchy && !IsTemplate(go) && go.GetComponent<Collider>() != null; }
+
     public static string PathOf(GameObject go)
     {
         string path = go.name;
@@ -49,14 +52,14 @@ public static class Commands
         return path;
     }
 
-    // An object by name or by the end of its path; an active one first. "#N" after it picks the Nth active match,
-    // counted in the order show lists them.
+    // An object by name or by the end of its path; an active one first. "#N" after it picks the Nth world object
+    // that matches, as show numbers them.
     public static GameObject Find(string name)
     {
         string[] parts = name.Split('#');
         var matches = EngineHost.LiveObjects().Where(o => !IsTemplate(o))
             .Where(o => { string p = PathOf(o); return p == parts[0] || p.EndsWith("/" + parts[0]); });
-        var found = parts.Length > 1 ? matches.Where(o => o.activeInHierarchy).ElementAtOrDefault(int.Parse(parts[1]) - 1)
+        var found = parts.Length > 1 ? matches.Where(IsWorldObject).ElementAtOrDefault(int.Parse(parts[1]) - 1)
             : matches.OrderBy(o => o.activeInHierarchy ? 0 : 1).FirstOrDefault();
         if (found == null) throw new ArgumentException("no object " + name);
         return found;
@@ -102,7 +105,7 @@ public static class Commands
             if (b != null) text.Append("\n  [button] " + PathOf(go) + (b.IsInteractable() ? "" : " (not interactable)"));
         }
         var count = new Dictionary<string, int>();
-        foreach (GameObject go in EngineHost.LiveObjects().Where(o => o.activeInHierarchy && !IsTemplate(o) && o.GetComponent<Collider>() != null))
+        foreach (GameObject go in EngineHost.LiveObjects().Where(IsWorldObject))
         {
             count[go.name] = count.GetValueOrDefault(go.name) + 1;
             text.Append("\n  " + go.name + "#" + count[go.name] + " " + go.transform.position);
